@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using GlobalData;
 using System.Xml.Serialization;
 using UnityEngine.UI;
 
