@@ -39,6 +39,15 @@ namespace UnityEngine
             frameCount = 0; loadedLevel = 0; pendingLevel = -1; QuitRequested = false;
         }
 
+        /// <summary>Runs create as a scene builder runs: nothing it makes wakes until it returns.</summary>
+        public static void Build(Action create)
+        {
+            building = true;
+            try { create(); }
+            finally { building = false; }
+            WakePending();
+        }
+
         /// <summary>Builds the scene registered for index 0 and wakes it, as the player starts.</summary>
         public static void Start() => LoadScene(0, false);
 
@@ -123,10 +132,7 @@ namespace UnityEngine
                 Out.WriteLine("[exception] no scene " + level);
                 return;
             }
-            building = true;
-            try { builder(); }
-            finally { building = false; }
-            WakePending();
+            Build(builder);
             loadedLevel = level;
             if (!announce) return;
             Out.WriteLine("[scene] " + level);
@@ -203,7 +209,7 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Report(e.InnerException); }
         }
 
-        internal static void Report(Exception e) => Out.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message);
+        public static void Report(Exception e) => Out.WriteLine("[exception] " + e.GetType().Name + ": " + e.Message);
 
         static MethodInfo Method(Type type, string name, int argCount)
         {

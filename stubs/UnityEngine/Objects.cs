@@ -58,6 +58,7 @@ namespace UnityEngine
             transform = new Transform();
             Attach(transform);
             Engine.objects.Add(this);
+            Engine.components.Add(transform);
         }
 
         internal void Attach(Component c)
@@ -84,6 +85,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
+            if (isAsset) return c;
             Engine.components.Add(c);
             Engine.WakePending();
             return c;
