@@ -11,7 +11,7 @@ public static class Scenes
 {
     static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-    /// <summary>A fresh engine: the prefabs, the 56 scene builders, then scene 0.</summary>
+    /// <summary>A fresh engine: the prefabs, the 56 scene builders, then scene 0 and its first frame.</summary>
     public static void Start()
     {
         Engine.Reset();
@@ -19,6 +19,7 @@ public static class Scenes
         Engine.RegisterScene(0, Menu);
         for (int i = 1; i <= 55; i++) Engine.RegisterScene(i, Hole);
         Engine.Start();
+        Engine.Frame();
     }
 
     static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -201,7 +202,10 @@ public static class Scenes
             foreach (string cell in holes.Split(' '))
                 Obj(cell, made[panel]).AddComponent<Text>().text = cell != "Label" ? "" : panel == "ParPanel" ? "Par" : "Player " + panel[6];
         foreach (string name in new[] { "PotatoFightButtonYes", "PotatoFightButtonNo", "TutorialChoiceButtonPractice", "TutorialChoiceButtonPlay", "rateMePanel" })
+        {
             typeof(GameController).GetField(name).SetValue(game, made[name]);
+            Obj("Label", made[name]).AddComponent<Text>().text = name;
+        }
 
         AudioManagment audio = Obj("AudioManagment").AddComponent<AudioManagment>();
         Fill(audio, name => new AudioClip { name = name });

@@ -722,9 +722,9 @@ public class GameController : MonoBehaviour
           
           HudManagment.control.SetAPText(Math.Round((distance / 2 + 0.5f), 2).ToString());
 
-          // The launch uses predkoscKosc, not the capped copy above. The only ceiling on speed is
-          // the maxBallSpeed clamp that follows.
-          currentBall.rigidbody.velocity = ballCameraPositioner.transform.forward.normalized * predkoscKosc;
+          // The launch uses the capped copy; the maxBallSpeed clamp that follows stays as a second
+          // ceiling.
+          currentBall.rigidbody.velocity = ballCameraPositioner.transform.forward.normalized * predkoscKoscFinal;
 
 
           // Scales the vector down to exactly maxBallSpeed and keeps its direction. For example,
@@ -2173,7 +2173,7 @@ public class GameController : MonoBehaviour
     {
       int next = 0;
       // Entry codes in a custom set: >0 is a scene index, 0 is any scene 1–55, −1 is 1–18, −2 is
-      // 19–36, −3 is 38–54. Random.Range with ints excludes the upper bound. The entry read is the
+      // 19–36, −3 is 37–54. Random.Range with ints excludes the upper bound. The entry read is the
       // one at index levelPlayed.
       if (GameData.savedData.customLevelList[choosenUserSet - 1].customLevelList[levelPlayed] > 0)
       {
@@ -2193,7 +2193,7 @@ public class GameController : MonoBehaviour
       }
       else if (GameData.savedData.customLevelList[choosenUserSet - 1].customLevelList[levelPlayed] == -3)
       {
-        next = UnityEngine.Random.Range(38, 55);
+        next = UnityEngine.Random.Range(37, 55);
       }
       if (!levelLock)
       {

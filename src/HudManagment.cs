@@ -231,14 +231,15 @@ public class HudManagment : MonoBehaviour {
     public void ChangeTryb(string text)
     {
         bool wasGameNotActive = false;
-        // If the HUD was inactive it is turned on briefly with the menu panel, and the menu panel
-        // is then closed again; the text argument is not used.
+        // The label goes into Tryb's text. If the HUD was inactive it is turned on with the menu
+        // panel, and the menu panel is then closed again.
         if(!gameObject.activeSelf)
         {
             wasGameNotActive = true;
             gameObject.SetActive(true);
             GoToMainMenuPanel.SetActive(true);
         }
+        Tryb.GetComponent<Text>().text = text;
         if(wasGameNotActive)
         GoToMainMenuPanel.SetActive(false);
 

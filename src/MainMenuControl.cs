@@ -247,8 +247,9 @@ public class MainMenuControl : MonoBehaviour
         }
 
         // Reloading picks up the defaults just written, or the stored values when no reset
-        // happened.
+        // happened. The saved physics step is put in force.
         GameData.savedData.LoadPerformanceSettings();
+        Time.fixedDeltaTime = GameData.savedData.PhysicsRefreshRate;
         // Autostart skips the menu using the inspector values, always in built-in set 0.
         if (autostart == true)
         {

@@ -9,8 +9,7 @@ public class SimpleLight : MonoBehaviour {
 		
 
 		
-		// The flag is inverted here: true turns the light off.
-		if( GameData.savedData.lightOnOff)
+		if( !GameData.savedData.lightOnOff)
 		{
 			GetComponent<Light>().enabled = false;
 		}
