@@ -701,7 +701,7 @@ public class MainMenuControl : MonoBehaviour
     {
         // The step grows by 0.005 up to the 0.075 ceiling. At exactly 0.0025 it first climbs back
         // to 0.005, which undoes the finer step.
-        if (GameData.savedData.PhysicsRefreshRate < 0.075f && GameData.savedData.PhysicsRefreshRate >= 0.005f)
+        if (GameData.savedData.PhysicsRefreshRate < 0.0749f && GameData.savedData.PhysicsRefreshRate >= 0.005f)
         {
             GameData.savedData.PhysicsRefreshRate += 0.005f;
             Time.fixedDeltaTime = GameData.savedData.PhysicsRefreshRate;

@@ -20,6 +20,11 @@ public abstract class Game : IDisposable
         Scenes.Start();
     }
 
+    protected static GameController GC => GameController.control;
+    protected static MainMenuControl Menu => MainMenuControl.control;
+    protected static HudManagment Hud => HudManagment.control;
+    protected static GameObject Ball => GameController.control.currentBall;
+
     protected string Output => output.ToString();
 
     /// <summary>Runs the start's commands and returns what they printed.</summary>
@@ -30,7 +35,30 @@ public abstract class Game : IDisposable
         return output.ToString().Substring(from);
     }
 
+    protected string Screen() => Run("screen");
+
     protected string File(string name) => Path.Combine(DataFolder, name);
+
+    /// <summary>The tutorial counts as seen, as after a first game.</summary>
+    protected static void NoTutorial()
+    {
+        GameData.savedData.tutorial = false;
+        GameData.savedData.Save();
+    }
+
+    protected string StartGame(int players = 1, int course = 0) =>
+        Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect " + players,
+            "press MainMenuControl.LevelOptionsSelect " + course, "press MainMenuControl.StartGame", "wait 1");
+
+    /// <summary>Touch the circle at the tee, a little down, back up, then up to y and release.</summary>
+    protected string Swing(int upTo = 200) => Run("touch 400 91", "move 400 63", "move 400 73", "move 400 " + upTo, "release");
+
+    /// <summary>Puts the current ball at p, at rest.</summary>
+    protected static void Put(Vector3 p)
+    {
+        Ball.transform.position = p;
+        Ball.rigidbody.velocity = Vector3.zero;
+    }
 
     public void Dispose() => Directory.Delete(DataFolder, true);
 }
