@@ -252,7 +252,7 @@ public static class Scenes
         Box<BoxCollider>("Wall", new Vector3(4.25f, 0.5f, 12), new Vector3(0.5f, 1, 33));
         Box<BoxCollider>("Wall", new Vector3(-4.25f, 0.5f, -1), new Vector3(0.5f, 1, 6.5f));
         Box<BoxCollider>("Wall", new Vector3(-4.25f, 0.5f, 17.25f), new Vector3(0.5f, 1, 22));
-        Box<BoxCollider>("Wall", new Vector3(0, 0.5f, -4.25f), new Vector3(9, 1, 0.5f));
+        Box<BoxCollider>("Wall", new Vector3(0, 3, -4.25f), new Vector3(9, 6, 0.5f));
         Box<BoxCollider>("Wall", new Vector3(0, 0.5f, 28.25f), new Vector3(9, 1, 0.5f));
 
         GameObject data = Obj("DanePoziomu");

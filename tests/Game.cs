@@ -51,7 +51,7 @@ public abstract class Game : IDisposable
             "press MainMenuControl.LevelOptionsSelect " + course, "press MainMenuControl.StartGame", "wait 1");
 
     /// <summary>Touch the circle at the tee, a little down, back up, then up to y and release.</summary>
-    protected string Swing(int upTo = 200) => Run("touch 400 91", "move 400 63", "move 400 73", "move 400 " + upTo, "release");
+    protected string Swing(int upTo = 225) => Run("touch 400 116", "move 400 88", "move 400 98", "move 400 " + upTo, "release");
 
     /// <summary>Puts the current ball at p, at rest.</summary>
     protected static void Put(Vector3 p)
