@@ -81,7 +81,10 @@ public class HoleTests : Game
     public void ATapSpeedsTimeUpAndTheTurnEndsWhenTheBallStops()
     {
         StartGame();
+        Vector3 camera = Camera.main.transform.position;
         Swing(145);
+        Run("wait 0.5");
+        Assert.True(Camera.main.transform.position.z > camera.z + 0.5f, "the camera follows the ball");
         Run("touch 100 400", "release");
         Assert.Equal(10, Time.timeScale);
         Run("wait 3");
