@@ -38,14 +38,19 @@ public class GameFlowTests : Game
         Assert.True(Ball.activeSelf && Ball.transform.position == new Vector3(0, 0.2f, 0));
     }
 
-    [Fact] // Job 19
-    public void TheLastHoleEndsWithFireworksAndTheRateMePanel()
+    void PlayLastHole()
     {
         NoTutorial();
         StartGame();
         Application.LoadLevel(18);
         Run("wait 0.1");
         HoleInOne();
+    }
+
+    [Fact] // Job 19
+    public void TheLastHoleEndsWithFireworksAndTheRateMePanel()
+    {
+        PlayLastHole();
         Assert.True(GC.fireWorksOn && CameraController.control.EndOfSet);
         Assert.Contains(Engine.Find<FireworksScript>(), f => f.gameObject.activeInHierarchy);
         Run("touch 100 400", "release");
@@ -60,11 +65,7 @@ public class GameFlowTests : Game
     [Fact] // Job 19
     public void RateMeLaterAsksAgainAndNeverDoesNot()
     {
-        NoTutorial();
-        StartGame();
-        Application.LoadLevel(18);
-        Run("wait 0.1");
-        HoleInOne();
+        PlayLastHole();
         Assert.Contains("[scene] 0", Run("touch 100 400", "release", "press GameController.RateMeLater"));
         Assert.False(GameData.savedData.ratedMe);
 

@@ -17,15 +17,19 @@ public class MenuTests : Game
         Assert.Contains("panels: MainMenuPanel\n", Screen().Replace("\r", ""));
     }
 
+    static void SaveAndRestart(int allowedStrokes, float physicsStep)
+    {
+        GameData.savedData.NumberOfTurnsAllowedAbovePar = allowedStrokes;
+        GameData.savedData.Save();
+        GameData.savedData.PhysicsRefreshRate = physicsStep;
+        GameData.savedData.SavePerformanceSettings();
+        Scenes.Start();
+    }
+
     [Fact] // Job 1
     public void SavedSettingsAreKeptAndTheSavedPhysicsStepIsInForce()
     {
-        GameData.savedData.NumberOfTurnsAllowedAbovePar = 7;
-        GameData.savedData.Save();
-        GameData.savedData.PhysicsRefreshRate = 0.05f;
-        GameData.savedData.SavePerformanceSettings();
-
-        Scenes.Start();
+        SaveAndRestart(7, 0.05f);
 
         Assert.Equal(7, GameData.savedData.NumberOfTurnsAllowedAbovePar);
         Assert.Equal(0.05f, Time.fixedDeltaTime);
@@ -34,12 +38,7 @@ public class MenuTests : Game
     [Fact] // Job 1: a step outside 0.0025..0.075 s counts as corrupt data
     public void AStepOutOfRangeResetsEveryOption()
     {
-        GameData.savedData.NumberOfTurnsAllowedAbovePar = 7;
-        GameData.savedData.Save();
-        GameData.savedData.PhysicsRefreshRate = 0.1f;
-        GameData.savedData.SavePerformanceSettings();
-
-        Scenes.Start();
+        SaveAndRestart(7, 0.1f);
 
         Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
         Assert.Equal(0.01f, GameData.savedData.PhysicsRefreshRate);
