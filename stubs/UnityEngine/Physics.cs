@@ -221,7 +221,7 @@ namespace UnityEngine
                 float t = Hit(c.bounds, ray.origin, ray.direction);
                 if (t < 0 || t > maxDistance || t >= best) continue;
                 best = t;
-                hit = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+                hit = new RaycastHit { collider = c };
             }
             return hit.collider != null;
         }
