@@ -164,7 +164,7 @@ namespace UnityEngine
         }
 
         /// <summary>Coroutines stop when their object is deactivated.</summary>
-        internal static void Deactivated(GameObject go)
+        internal static void Deactivated()
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner.destroyed || !co.owner.owner.activeInHierarchy) co.done = true;

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
         public override int GetHashCode() => id;
-        public override string ToString() => name;
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float seconds)
@@ -77,7 +76,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             activeState = value;
             if (!was && activeInHierarchy) Engine.Activated(this);
-            else if (was && !activeInHierarchy) Engine.Deactivated(this);
+            else if (was && !activeInHierarchy) Engine.Deactivated();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
