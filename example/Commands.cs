@@ -18,7 +18,7 @@ public static class Commands
         if (w.Length == 0 || w[0].StartsWith("#")) return;
         switch (w[0])
         {
-            case "press": Press(w[1], w.Length > 2 ? w[2] : null); break;
+            case "press": Press(w[1], w.Skip(2).ToArray()); break;
             case "click": case "edit": CustomSetButton(int.Parse(w[1]), w[0] == "edit"); break;
             case "touch": Finger(TouchPhase.Began, w); break;
             case "move": Finger(TouchPhase.Moved, w); break;
@@ -53,20 +53,26 @@ public static class Commands
         Engine.Frame();
     }
 
-    /// <summary>A tap on a scene button wired to Class.Method of the live component.</summary>
-    static void Press(string target, string arg)
+    /// <summary>A tap on a scene button wired to Class.Method of the live component. An argument
+    /// for an engine object names a field of that component; a coroutine method is started.</summary>
+    static void Press(string target, string[] words)
     {
         int dot = target.LastIndexOf('.');
         string type = target.Substring(0, dot), method = target.Substring(dot + 1);
         MonoBehaviour live = Engine.Find<MonoBehaviour>().Find(b => b.GetType().Name == type && b.gameObject.activeInHierarchy);
-        MethodInfo m = live?.GetType().GetMethods().FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == (arg == null ? 0 : 1));
+        MethodInfo m = live?.GetType().GetMethods().FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == words.Length);
         if (m == null)
         {
             Engine.Out.WriteLine("no live button for " + target);
             return;
         }
-        object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, Inv) };
-        Tap(() => m.Invoke(live, args));
+        object[] args = m.GetParameters().Select((p, i) => typeof(UnityEngine.Object).IsAssignableFrom(p.ParameterType)
+            ? live.GetType().GetField(words[i]).GetValue(live)
+            : Convert.ChangeType(words[i], p.ParameterType, Inv)).ToArray();
+        Tap(() =>
+        {
+            if (m.Invoke(live, args) is System.Collections.IEnumerator routine) live.StartCoroutine(routine);
+        });
     }
 
     /// <summary>The n-th generated own-course button, or its settings button.</summary>

@@ -109,19 +109,16 @@ public class LevelPiecesTests : Game
     [Fact] // Job 25
     public void PowerBarsAreDrawnAndCleared()
     {
-        GC.CreateBackPowerBar(GC.shootLineRedPF, 0.5f, 1);
-        GC.CreatePowerBar(GC.shootLineWhitePF, 1, -1);
+        Run("press GameController.CreateBackPowerBar shootLineRedPF 0.5 1", "press GameController.CreatePowerBar shootLineWhitePF 1 -1");
         Assert.Equal(16, GC.LineBackSwing.positions.Length);
         Assert.True(GC.LineBackSwing.positions[0] == new Vector3(0, 1.25f - 2.98f, 9));
         Assert.True(GC.LineBackSwingOpposite.positions[15] == new Vector3(-1.25f * Mathf.Sin(1.5f), 1.25f * Mathf.Cos(1.5f) - 2.98f, 9));
         Assert.Equal(31, GC.LinePowerSwing.positions.Length);
         Assert.True(GC.LinePowerSwing.positions[0] == new Vector3(0, -1.25f - 2.98f, 9));
-        GC.StartCoroutine(GC.ClearPowerBarsInSec(1));
-        Run("wait 1.1");
+        Run("press GameController.ClearPowerBarsInSec 1", "wait 1.1");
         Assert.True(GC.LineBackSwing == null && GC.LinePowerSwingOpposite == null);
 
-        GC.StartCoroutine(GC.ClearInSec(0.1f, 1, 20));
-        Run("wait 0.5");
+        Run("press GameController.ClearInSec 0.1 1 20", "wait 0.5");
         GameObject[] lines = GameObject.FindGameObjectsWithTag("ShowShootLine");
         Assert.Equal(2, lines.Length);
         LineRenderer red = lines[0].GetComponent<LineRenderer>();
