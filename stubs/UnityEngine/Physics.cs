@@ -72,13 +72,7 @@ namespace UnityEngine
 
         static long Key(Collider a, Collider b) => a.id < b.id ? ((long)a.id << 32) | (uint)b.id : ((long)b.id << 32) | (uint)a.id;
 
-        static List<Collider> Colliders()
-        {
-            var list = new List<Collider>();
-            foreach (Component c in Engine.components)
-                if (c is Collider col && !col.destroyed && col.enabled && col.owner.activeInHierarchy) list.Add(col);
-            return list;
-        }
+        static List<Collider> Colliders() => Engine.Find<Collider>().FindAll(c => c.enabled && c.owner.activeInHierarchy);
 
         static float Overlap(Bounds a, Bounds b, int axis) => a.extents[axis] + b.extents[axis] - Math.Abs(a.center[axis] - b.center[axis]);
 
