@@ -847,9 +847,9 @@ public class GameController : MonoBehaviour
 
         if (!isUserSet)
         {
-          // In the standard sequence, every scene index that is a multiple of 18 ends the run. The
-          // rating prompt appears first if it has not been answered yet.
-          if (Application.loadedLevel % 18 == 0)
+          // In the standard sequence, every scene index that is a multiple of 18, and the bonus
+          // hole 55, ends the run. The rating prompt appears first if it has not been answered yet.
+          if (Application.loadedLevel % 18 == 0 || Application.loadedLevel == 55)
           {
             if (!GameData.savedData.ratedMe)
             {
@@ -1120,7 +1120,7 @@ public class GameController : MonoBehaviour
     // ball is restored below.
     if (GameData.savedData.interactivePlayers && !potatoFight)
     {
-      if (choosenColors.Count > 0)
+      if (choosenColors.Count > playerNumber)
       {
         if (choosenColors[playerNumber] == 0)
         {
@@ -1248,7 +1248,7 @@ public class GameController : MonoBehaviour
     {
       // Colour choice wins over the player index once it is closed. While choosing is still open,
       // the index-based colours are used.
-      if (choosenColors.Count > 0 && !GameData.savedData.chooseBallsColor)
+      if (choosenColors.Count > playerNumber && !GameData.savedData.chooseBallsColor)
       {
         if (choosenColors[playerNumber] == 0)
         {
@@ -2368,6 +2368,8 @@ public class GameController : MonoBehaviour
 
     HudManagment.control.SetEndScore();
     CameraController.control.holeIn = false;
+    shootTimeLimitTimerIsOn = false;
+    shootTimeLimitTimer = 0;
     // Each level appends a new HoleScore, so the last entry in AllScore is always the current
     // hole.
     playersLeft.Clear();
@@ -2407,7 +2409,7 @@ public class GameController : MonoBehaviour
 
         testScript.playerNumber = i;
 
-        if (choosenColors.Count > 0)
+        if (choosenColors.Count > i)
         {
           if (i > 0)
           {

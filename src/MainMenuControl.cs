@@ -229,7 +229,7 @@ public class MainMenuControl : MonoBehaviour
         GameData.savedData.LoadPerformanceSettings();
         // A zero turn allowance or a physics step outside 0.0025..0.075 seconds is taken as
         // missing or corrupt saved data, and every option is reset to its default.
-        if ((GameData.savedData.NumberOfTurnsAllowedAbovePar == 0) || (GameData.savedData.PhysicsRefreshRate > 0.075) || (GameData.savedData.PhysicsRefreshRate < 0.0025))
+        if ((GameData.savedData.NumberOfTurnsAllowedAbovePar == 0) || (GameData.savedData.PhysicsRefreshRate > 0.075f) || (GameData.savedData.PhysicsRefreshRate < 0.0025f))
         {
             GameData.savedData.NumberOfTurnsAllowedAbovePar = 10;
             GameData.savedData.tutorial = true;

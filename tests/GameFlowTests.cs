@@ -38,6 +38,21 @@ public class GameFlowTests : Game
         Assert.True(Ball.activeSelf && Ball.transform.position == new Vector3(0, 0.2f, 0));
     }
 
+    [Fact] // Job 19: the holing stroke's 60 s shot timer does not run on into the next hole
+    public void EachHoleStartsWithTheShotTimerOff()
+    {
+        NoTutorial();
+        StartGame(players: 2);
+        HoleInOne();
+        Run("touch 100 400", "release", "wait 3");
+        HoleInOne();
+        Assert.Contains("[scene] 2", Run("touch 100 400", "release"));
+        Assert.False(GC.shootTimeLimitTimerIsOn);
+        Assert.Equal(0f, GC.shootTimeLimitTimer);
+        Run("wait 61");
+        Assert.Equal(0, GC.playerNumber);
+    }
+
     void PlayLastHole()
     {
         NoTutorial();
@@ -109,6 +124,9 @@ public class GameFlowTests : Game
         StartGame(course: 3);
         Run("press GameController.SetPotatoState 1", "wait 0.1");
         Assert.Equal("TheBall(Clone)", Ball.name);
+        HoleInOne();
+        Run("touch 100 400", "release");
+        Assert.True(GC.rateMePanel.activeSelf);
     }
 
     [Fact] // Job 21

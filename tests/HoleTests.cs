@@ -191,6 +191,14 @@ public class HoleTests : Game
         Swing(145);
         Assert.Equal(5, GC.coloredBallsLeft.Count);
         Assert.DoesNotContain(GC.coloredBallsLeft, m => m.name == "3");
+
+        // Hole 2 is set up before player 2 has chosen: he keeps the colour of his number.
+        string next = Run("press GameController.EndLevel", "wait 0.1");
+        Assert.DoesNotContain("[exception]", next);
+        Assert.True(Ball == GC.allBalls[0] && Ball.transform.position == new Vector3(0, 0.2f, 0));
+        Assert.False(GC.allBalls[1].activeSelf);
+        Assert.Equal(GC.red, GC.allBalls[0].GetComponent<MeshRenderer>().material);
+        Assert.Equal(GC.yellow, GC.allBalls[1].GetComponent<MeshRenderer>().material);
     }
 
     [Fact] // Job 17

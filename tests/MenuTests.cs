@@ -26,22 +26,30 @@ public class MenuTests : Game
         Scenes.Start();
     }
 
-    [Fact] // Job 1
+    [Fact] // Job 1: the fastest and the slowest step the buttons reach are both kept
     public void SavedSettingsAreKeptAndTheSavedPhysicsStepIsInForce()
     {
-        SaveAndRestart(7, 0.05f);
-
+        for (int i = 0; i < 5; i++) Menu.AddPhysicsRefresRate();
+        SaveAndRestart(7, GameData.savedData.PhysicsRefreshRate);
         Assert.Equal(7, GameData.savedData.NumberOfTurnsAllowedAbovePar);
-        Assert.Equal(0.05f, Time.fixedDeltaTime);
+        Assert.Equal(0.0025f, Time.fixedDeltaTime);
+
+        for (int i = 0; i < 30; i++) Menu.DecreasePhysicsRefresRate();
+        float slowest = GameData.savedData.PhysicsRefreshRate;
+        SaveAndRestart(7, slowest);
+        Assert.Equal(7, GameData.savedData.NumberOfTurnsAllowedAbovePar);
+        Assert.Equal(slowest, Time.fixedDeltaTime);
     }
 
     [Fact] // Job 1: a step outside 0.0025..0.075 s counts as corrupt data
     public void AStepOutOfRangeResetsEveryOption()
     {
         SaveAndRestart(7, 0.1f);
-
         Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
         Assert.Equal(0.01f, GameData.savedData.PhysicsRefreshRate);
+
+        SaveAndRestart(7, 0.002f);
+        Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
     }
 
     [Fact] // Job 2
