@@ -95,13 +95,19 @@ public class LevelPiecesTests : Game
         Assert.True(fireworks == null);
     }
 
-    [Fact]
+    [Fact] // Every hit at speed sounds, whichever step it lands on, with the volume from the speed
     public void CollisionsSound()
     {
         Swing(145);
-        Put(new Vector3(0, 0.2f, 26));
-        Ball.rigidbody.velocity = new Vector3(0, 0, 10);
-        Assert.Contains("[sound] concreteHit 0.3", Run("wait 0.3"));
+        var from = Enumerable.Range(0, 10).Select(i => new Vector3(0, 0.2f, 26 + i * 0.01f)).ToList(); // the far wall
+        from.Add(new Vector3(-2.5f, 0.2f, 4)); // the obstacle
+        from.Add(new Vector3(3, 1, 24)); // the moving plane
+        foreach (Vector3 p in from)
+        {
+            Put(p);
+            Ball.rigidbody.velocity = new Vector3(0, 0, 10);
+            Assert.Contains("[sound] concreteHit 0.3", Run("wait 0.3"));
+        }
         Put(new Vector3(0, 2, 5));
         Assert.Contains("[sound] plasticHit 1", Run("wait 1"));
     }

@@ -102,9 +102,15 @@ namespace UnityEngine
                     }
                     if (least < -Touching) continue;
                     long key = Key(own, other);
+                    // A contact starts in the step that resolves it, so its message sees the bounced
+                    // velocity; within Touching it is only kept.
+                    if (least <= 0)
+                    {
+                        if (contacts.Contains(key)) touching.Add(key);
+                        continue;
+                    }
                     touching.Add(key);
                     if (!contacts.Contains(key)) entered.Add(new KeyValuePair<Collider, Collider>(own, other));
-                    if (least <= 0) continue;
                     float side = a.center[axis] >= b.center[axis] ? 1 : -1;
                     Vector3 push = Vector3.zero;
                     push[axis] = side * least;
