@@ -198,6 +198,7 @@ public static class Scenes
             "GoToMainMenuPanel: Tryb",
             "EndLevelPanel: player1panel player2panel player3panel player4panel player5panel player6panel ParPanel");
         hud.Tryb.AddComponent<Text>();
+        hud.ChooseColorText.text = "Choose color:";
         foreach (string panel in new[] { "player1panel", "player2panel", "player3panel", "player4panel", "player5panel", "player6panel", "ParPanel" })
             foreach (string cell in holes.Split(' '))
                 Obj(cell, made[panel]).AddComponent<Text>().text = cell != "Label" ? "" : panel == "ParPanel" ? "Par" : "Player " + panel[6];

@@ -15,6 +15,7 @@ public class HoleTests : Game
         Assert.Contains("GameHud/Par: Par - 3", screen);
         Assert.Contains("GameHud/Score: Score - 0", screen);
         Assert.Contains("GameHud/WinText: Player 1", screen);
+        Assert.DoesNotContain("ChooseColorText", screen);
         Assert.Equal(2, GC.allBalls.Length);
         Assert.True(GC.allBalls[0].activeSelf && !GC.allBalls[1].activeSelf);
         Assert.True(Ball.transform.position == new Vector3(0, 0.2f, 0));
@@ -183,6 +184,7 @@ public class HoleTests : Game
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 2", "press MainMenuControl.LevelOptionsSelect 0",
             "press MainMenuControl.ChooseBallsColorOnOff", "press MainMenuControl.StartGame", "wait 1");
+        Assert.Contains("GameHud/ChooseColorText: Choose color:", Screen());
         Assert.Equal(6, GC.coloredBallsLeft.Count(m => m.activeInHierarchy));
         GameObject red = GC.coloredBallsLeft.First(m => m.name == "3");
         Vector3 at = GC.camera.WorldToScreenPoint(red.transform.position);
