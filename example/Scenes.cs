@@ -258,11 +258,13 @@ public static class Scenes
 
         GameObject data = Obj("DanePoziomu");
         data.tag = "DanePoziomu";
-        data.transform.position = new Vector3(0, 0, 12);
+        // The overview orbits close and low around a point 6 ahead of the tee, so the stand-in's
+        // orthographic camera (10 units high) keeps the ball on screen all the way round.
+        data.transform.position = new Vector3(0, 0, 6);
         DanePoziomu level = data.AddComponent<DanePoziomu>();
-        level.ShowWorldRange = 20;
+        level.ShowWorldRange = 3;
         level.ShowWorldSpeed = 10;
-        level.ShowWorldHeight = 8;
+        level.ShowWorldHeight = 1;
 
         Flag(null, new Vector3(0, 0, 20));
         Box<HoleIn>("Dolek", new Vector3(0, 0.2f, 20), new Vector3(0.6f, 0.4f, 0.6f), true);

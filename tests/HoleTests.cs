@@ -232,7 +232,14 @@ public class HoleTests : Game
         StartGame();
         Run("press CameraController.ChangeShowWorldState", "wait 2");
         Assert.False(GC.circle.activeSelf || Hud.WorldButton.activeSelf);
-        Assert.True(Vector3.Distance(Camera.main.transform.position, new Vector3(0, 0, 12)) > 10f);
+        for (int i = 0; i < 4; i++) // a quarter turn each time, with the ball on screen
+        {
+            Vector3 camera = Camera.main.transform.position;
+            Run("wait 9");
+            Vector3 ball = Camera.main.WorldToScreenPoint(Ball.transform.position);
+            Assert.True(ball.x > 0 && ball.x < 800 && ball.y > 0 && ball.y < 480, "ball at " + ball);
+            Assert.True(Vector3.Distance(camera, Camera.main.transform.position) > 1f);
+        }
         Assert.Contains("[sound] menuClick", Run("touch 10 10", "release"));
         Assert.False(CameraController.control.showWorld);
         Assert.True(GC.circle.activeSelf && Hud.WorldButton.activeSelf);
