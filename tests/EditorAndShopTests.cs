@@ -68,7 +68,8 @@ public class EditorAndShopTests : Game
     public void TheEditorKeepsItsBounds()
     {
         Edit();
-        for (int i = 1; i <= 19; i++) Menu.AddLevelToCustomSet(i);
+        for (int i = 1; i <= 18; i++) Menu.AddLevelToCustomSet(i);
+        Menu.AddLevelToCustomSet(5); // a free 19th hole
         Run("press MainMenuControl.MoveUpCustomLevel 1", "press MainMenuControl.MoveDownCustomLevel 18", "press MainMenuControl.AddCustomLevel");
         Assert.Equal(Enumerable.Range(1, 18), GameData.savedData.customLevelList[0].customLevelList);
     }

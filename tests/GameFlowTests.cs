@@ -84,11 +84,15 @@ public class GameFlowTests : Game
         Assert.Contains("[scene] 0", Run("touch 100 400", "release", "press GameController.RateMeLater"));
         Assert.False(GameData.savedData.ratedMe);
 
-        StartGame();
-        GC.rateMePanel.SetActive(true);
+        PlayLastHole();
+        Run("touch 100 400", "release");
+        Assert.True(GC.rateMePanel.activeSelf);
         Assert.Contains("[scene] 0", Run("press GameController.RateMeNever"));
         GameData.savedData.Load();
         Assert.True(GameData.savedData.ratedMe);
+
+        PlayLastHole();
+        Assert.Contains("[scene] 0", Run("touch 100 400", "release"));
     }
 
     [Fact] // Job 19: an own course plays its holes in order, then ends

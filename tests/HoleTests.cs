@@ -10,6 +10,7 @@ public class HoleTests : Game
     [Fact] // Job 9
     public void AHoleSetsUpABallForEachPlayerAtTheTee()
     {
+        GC.ballCameraPositioner.transform.rotation = Quaternion.Euler(0, 90, 0); // turned away from the flag
         string screen = StartGame(players: 2) + Screen();
         Assert.Contains("[scene] 1", screen);
         Assert.Contains("GameHud/Par: Par - 3", screen);
