@@ -164,7 +164,7 @@ namespace UnityEngine
         public Transform parent => parentTransform;
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public Transform GetChild(int i) => children[i];
-        Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 position
         {

@@ -31,16 +31,14 @@ namespace UnityEngine
             get
             {
                 Quaternion r = transform.rotation;
-                Vector3 e = Vector3.Scale(Scale(transform), size) / 2;
+                Vector3 e = Vector3.Scale(transform.lossyScale, size) / 2;
                 Vector3 ax = r * new Vector3(e.x, 0, 0), ay = r * new Vector3(0, e.y, 0), az = r * new Vector3(0, 0, e.z);
                 var extents = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
                                           Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y),
                                           Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-                return new Bounds(transform.position + r * Vector3.Scale(Scale(transform), center), extents);
+                return new Bounds(transform.position + r * Vector3.Scale(transform.lossyScale, center), extents);
             }
         }
-
-        internal static Vector3 Scale(Transform t) => t.parent == null ? t.localScale : Vector3.Scale(Scale(t.parent), t.localScale);
     }
 
     public class SphereCollider : Collider
@@ -51,7 +49,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = BoxCollider.Scale(transform);
+                Vector3 s = transform.lossyScale;
                 float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
                 return new Bounds(transform.position + transform.rotation * Vector3.Scale(s, center), new Vector3(r, r, r));
             }
