@@ -125,18 +125,18 @@ public class RulesTests : Game
         Swing(145);
         Put(new Vector3(0, 0.2f, 5));
         // A ball creeping 0.12 a second: more than 0.2 / 3 at one stroke on par 3, less than 0.2 at par.
-        for (int i = 0; i < 240 && GC.actionPhase == 0; i++)
+        void Creep()
         {
-            Put(Ball.transform.position + new Vector3(0, 0, 0.002f));
-            Engine.Frame();
+            for (int i = 0; i < 240 && GC.actionPhase == 0; i++)
+            {
+                Put(Ball.transform.position + new Vector3(0, 0, 0.002f));
+                Engine.Frame();
+            }
         }
+        Creep();
         Assert.Equal(0, GC.actionPhase);
         GC.Score[0] = 3;
-        for (int i = 0; i < 240 && GC.actionPhase == 0; i++)
-        {
-            Put(Ball.transform.position + new Vector3(0, 0, 0.002f));
-            Engine.Frame();
-        }
+        Creep();
         Assert.Equal(1, GC.actionPhase);
     }
 
