@@ -93,7 +93,7 @@ public class CameraController : MonoBehaviour {
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (flagaAround);
 				// Each view adds cameraXView (-19 degrees by default) of pitch on top of LookAt.
-				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 			}
 			else if (holeIn && EndOfSet) {
 				// The end-of-set view uses a fixed spot that depends on the selected set.
@@ -108,7 +108,7 @@ public class CameraController : MonoBehaviour {
 				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothDumb);	
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (flagaAround);
-				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 			}
 			else if (showWorld) {								
 				// The overview settings come from the level's object tagged DanePoziomu, read
@@ -125,11 +125,11 @@ public class CameraController : MonoBehaviour {
 				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothDumb);	
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (GameController.control.showWorldCoordinates);
-				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 			}
 			else if (GameController.control.coroutineOutOfBoundsStarted) {
 				Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
-				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 			}
 			else {
 				// When the positioner is still, the camera eases 5% of the remaining distance per
@@ -149,7 +149,7 @@ public class CameraController : MonoBehaviour {
 
 					Camera.main.transform.position = new Vector3(x,y,z);
 					Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
-					Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+					Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 					
 				}
 				else if (GameController.control.isShootable) {
@@ -174,7 +174,7 @@ public class CameraController : MonoBehaviour {
 					Camera.main.transform.position = new Vector3(x,y,z);
 					Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
 				
-					Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));	
+					Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));	
 				}
 			}
 		}else{
@@ -199,7 +199,7 @@ public class CameraController : MonoBehaviour {
 		
 		Camera.main.transform.position = cameraHelper.transform.position;
 		Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
-		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 	}
 
 	/// <summary>
@@ -218,7 +218,7 @@ public class CameraController : MonoBehaviour {
 		
 		Camera.main.transform.position = cameraHelper.transform.position;
 		Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
-		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 	}
 	
 	public void InstantCameraRotation(){
@@ -233,7 +233,7 @@ public class CameraController : MonoBehaviour {
 		
 		Camera.main.transform.position = cameraHelper.transform.position;
 		Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
-		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.z));
+		Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
 
 	}
 	

@@ -154,7 +154,7 @@ public class GameController : MonoBehaviour
     showWorldCoordinates = Vector3.zero;
     currentTurn = 0;
     timeTest = 4.0F;
-    RandTime = UnityEngine.Random.Range(5, 25) / 10;
+    RandTime = UnityEngine.Random.Range(5, 25) / 10f;
     coroutineOutOfBoundsStarted = false;
     potatoFight = false;
     later = false;
@@ -193,7 +193,7 @@ public class GameController : MonoBehaviour
           || Input.GetMouseButtonDown(0))
       {
         Ray colorRay = new Ray();
-        colorRay = camera.ScreenPointToRay(Input.GetTouch(0).position);
+        colorRay = camera.ScreenPointToRay(Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition);
         RaycastHit colorHit;
         // Only layer 8 (mask 256) is tested, so only the circle and colour markers can be hit.
         LayerMask colorMask = 1 << 8;
@@ -401,11 +401,15 @@ public class GameController : MonoBehaviour
 
       BallData bd = currentBall.GetComponent<BallData>();
 
-      // Falling below outOfBoundsBottom adds one penalty stroke. The flag stops the stroke and the
-      // coroutine from repeating every frame during the 1.4 s delay. endTurn clears the flag.
+      // Falling below outOfBoundsBottom adds one penalty stroke, except in practice. The flag stops
+      // the stroke and the coroutine from repeating every frame during the 1.4 s delay. endTurn
+      // clears the flag.
       if (currentBall.transform.position.y < outOfBoundsBottom && !coroutineOutOfBoundsStarted)
       {
-        Score[playerNumber]++;
+        if (!TutorialRoundForThisPlayer)
+        {
+          Score[playerNumber]++;
+        }
         #region kiss and run
         coroutineOutOfBoundsStarted = true;
         StartCoroutine(DelayedOutOfBounds(1.4f));
@@ -497,9 +501,9 @@ public class GameController : MonoBehaviour
           if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
           {
             Ray ray = new Ray();
-            ray = camera.ScreenPointToRay(Input.GetTouch(0).position);
+            ray = camera.ScreenPointToRay(Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition);
             RaycastHit hit;
-            Vector2 punkt2d = Input.GetTouch(0).position;
+            Vector2 punkt2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
             LayerMask mask = 1 << 8;
 
 
@@ -552,14 +556,14 @@ public class GameController : MonoBehaviour
             || Input.GetMouseButton(1)
             || Input.GetMouseButton(0)) && startPosition != new Vector2(Input.mousePosition.x, Input.mousePosition.y) && isShootable)
       {
-        Vector2 point2d = Input.GetTouch(0).position;
+        Vector2 point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
         MoveCamera(point2d);
       }
       else if ((Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Stationary
           || startPosition == new Vector2(Input.mousePosition.x, Input.mousePosition.y))
           && !Input.GetMouseButtonUp(1) && !Input.GetMouseButtonUp(0) && isShootable)
       {
-        Vector2 point2d = Input.GetTouch(0).position;
+        Vector2 point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 
         ballCameraPositioner.transform.rigidbody.angularVelocity = new Vector3(0, 0, 0);
         CameraController.control.AdjustYZ();
@@ -1071,7 +1075,7 @@ public class GameController : MonoBehaviour
           GameObject fWork = (GameObject)Instantiate(control.FireworksWhiteBlue,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
-        RandTime = UnityEngine.Random.Range(5, 20) / 10;
+        RandTime = UnityEngine.Random.Range(5, 20) / 10f;
         timeTest = 0;
       }
       timeTest += Time.deltaTime;
@@ -1520,6 +1524,7 @@ public class GameController : MonoBehaviour
     isShootable = true;
     timeStopGuard = 0;
     stopGuard = false;
+    coroutineOutOfBoundsStarted = false;
     
     ClearLinesNow();
     HudManagment.control.SetAllPowerTextOff();

@@ -132,10 +132,12 @@ public class GameData : MonoBehaviour {
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveDataBinder();
-			FileStream file = File.Open(Application.persistentDataPath+ "/playerInfo.dat",FileMode.Open);
-			
-			PlayerData data = (PlayerData)bf.Deserialize(file);
-			file.Close();
+			PlayerData data;
+			// The file is closed also when it cannot be read, so a later save can rewrite it.
+			using(FileStream file = File.Open(Application.persistentDataPath+ "/playerInfo.dat",FileMode.Open))
+			{
+				data = (PlayerData)bf.Deserialize(file);
+			}
 			
 			tutorial = data.tutorial;
 			NumberOfTurnsAllowedAbovePar = data.NumberOfTurnsAllowedAbovePar;
@@ -164,10 +166,11 @@ public class GameData : MonoBehaviour {
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveDataBinder();
-			FileStream file = File.Open(Application.persistentDataPath+ "/Performance.dat",FileMode.Open);
-			
-			PerformanceData data = (PerformanceData)bf.Deserialize(file);
-			file.Close();
+			PerformanceData data;
+			using(FileStream file = File.Open(Application.persistentDataPath+ "/Performance.dat",FileMode.Open))
+			{
+				data = (PerformanceData)bf.Deserialize(file);
+			}
 			
 			animatedCloth = data.animatedCloth;
 			PhysicsRefreshRate = data.PhysicsRefreshRate;
@@ -193,10 +196,19 @@ public class GameData : MonoBehaviour {
 		{
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveDataBinder();
-			FileStream file = File.Open(Application.persistentDataPath+ "/CustomLevels.dat",FileMode.Open);
-			
-			CustomLevels data = (CustomLevels)bf.Deserialize(file);
-			file.Close();
+			CustomLevels data;
+			using(FileStream file = File.Open(Application.persistentDataPath+ "/CustomLevels.dat",FileMode.Open))
+			{
+				try
+				{
+					data = (CustomLevels)bf.Deserialize(file);
+				}
+				catch(SerializationException)
+				{
+					// A file that cannot be read leaves the sets as they are; the next save rewrites it.
+					return;
+				}
+			}
 			
 			// Replaces the whole list with the one read from disk.
 			customLevelList = data.customLevelList;

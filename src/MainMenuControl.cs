@@ -225,8 +225,17 @@ public class MainMenuControl : MonoBehaviour
 
     void Start()
     {
-        GameData.savedData.Load();
-        GameData.savedData.LoadPerformanceSettings();
+        // A file that cannot be read counts as corrupt data: a zero turn allowance makes the check
+        // below reset every option.
+        try
+        {
+            GameData.savedData.Load();
+            GameData.savedData.LoadPerformanceSettings();
+        }
+        catch (System.Runtime.Serialization.SerializationException)
+        {
+            GameData.savedData.NumberOfTurnsAllowedAbovePar = 0;
+        }
         // A zero turn allowance or a physics step outside 0.0025..0.075 seconds is taken as
         // missing or corrupt saved data, and every option is reset to its default.
         if ((GameData.savedData.NumberOfTurnsAllowedAbovePar == 0) || (GameData.savedData.PhysicsRefreshRate > 0.075f) || (GameData.savedData.PhysicsRefreshRate < 0.0025f))
@@ -460,8 +469,7 @@ public class MainMenuControl : MonoBehaviour
 
         if (GameController.control.isUserSet == true)
         {
-            // A user set previews its first saved hole; this assumes the set has at least one
-            // hole.
+            // A user set previews its first saved hole; the editor saves no set without holes.
             ShowLevel(GameData.savedData.customLevelList[GameController.control.choosenUserSet-1].customLevelList[0]);
         }
         else if (selectedLevelSet == 0)
@@ -663,12 +671,16 @@ public class MainMenuControl : MonoBehaviour
         AdjustPefrormancePanel.SetActive(false);
         GameOptionsPanel.SetActive(true);
         Destroy(ActualBackground);
-        // Only sets 0 and 1 bring back a background here.
+        // Each built-in set brings back the preview of its first hole.
         if (levelSetSelected == 0)
         {
             ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10f, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
         }
         else if (levelSetSelected == 1)
+        {
+            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+        }
+        else if (levelSetSelected == 2)
         {
             ActualBackground = Instantiate(SecLevel1Show, new Vector3(-14.2f, 14.2f + 1.91f, 36.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject; //tu wybieranie levelu
         }
@@ -1234,6 +1246,11 @@ public class MainMenuControl : MonoBehaviour
 
     public void AddCustomLevel()
     {
+        // A set without holes is not saved: it would have no first hole to show or play.
+        if (currentEditedCustomLevel.Count == 0)
+        {
+            return;
+        }
         GameData.savedData.customLevelList.Add(new CustomLevel());
         // The edited list is copied, so later edits to the working list do not change the saved
         // set.
@@ -1312,6 +1329,11 @@ public class MainMenuControl : MonoBehaviour
 
     public void SaveCustomSet()
     {
+        // A set without holes is not saved: it would have no first hole to show or play.
+        if (currentEditedCustomLevel.Count == 0)
+        {
+            return;
+        }
         GameData.savedData.customLevelList[idOfCurrentEditedCustomLevel - 1].customLevelList = new List<int>(currentEditedCustomLevel);
         GenerateCustomButtons();
         GameData.savedData.SaveCustomLevels();

@@ -20,6 +20,8 @@ public class MoveThings : MonoBehaviour {
     void OnEnable()
     {
         // Delay yields before any leg runs, so movedThing below is set before it is first used.
+        // Coroutines outlive a disabled behaviour, so the old chain is stopped before a new one.
+        StopAllCoroutines();
         StartCoroutine(Delay(delayInSeconds, startTime));
 
         if (!movedThing)

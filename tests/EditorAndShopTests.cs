@@ -30,13 +30,24 @@ public class EditorAndShopTests : Game
         Assert.True(GC.isUserSet);
         Assert.Equal("Level5Show(Clone)", Menu.ActualBackground.name);
         Assert.Contains("[scene] 5", Run("press MainMenuControl.StartGame"));
+
+        // A set file cut short cannot be read, and the courses can still be chosen.
+        System.IO.File.WriteAllBytes(File("CustomLevels.dat"), System.IO.File.ReadAllBytes(File("CustomLevels.dat")).Take(60).ToArray());
+        Scenes.Start();
+        Assert.Contains("panels: LevelSetPanel", Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "screen"));
     }
 
     [Fact] // Job 6
     public void DeleteCancelAndViewLevel()
     {
         Edit("press MainMenuControl.AddLevelToCustomSet 2", "press MainMenuControl.AddCustomLevel");
-        Run("edit 1", "press MainMenuControl.DeleteCustomSet");
+        // A set without holes is neither saved new nor over a kept one.
+        string empty = Run("edit 1", "press MainMenuControl.RemoveLevelFromCustomSet 1", "press MainMenuControl.SaveCustomSet", "press MainMenuControl.AddCustomLevel",
+            "press MainMenuControl.CancelAddingCustomLevel", "click 1");
+        Assert.DoesNotContain("[exception]", empty);
+        Assert.Equal(new[] { 2 }, GameData.savedData.customLevelList.Single().customLevelList);
+        Assert.Equal("Level2Show(Clone)", Menu.ActualBackground.name);
+        Run("press MainMenuControl.BackFromGameSettings", "edit 1", "press MainMenuControl.DeleteCustomSet");
         Assert.Empty(GameData.savedData.customLevelList);
         Assert.DoesNotContain("NumberText", Screen());
 

@@ -215,6 +215,14 @@ public class HoleTests : Game
         Assert.True(Ball.transform.position == new Vector3(0, 0.2f, 0));
         Assert.Equal(1, GC.actionPhase);
         Assert.Equal(0, GC.Score[0]);
+        for (int fall = 0; fall < 2; fall++) // each fall in practice puts the ball back and costs no stroke
+        {
+            Swing(145);
+            Put(new Vector3(-5, -9.5f, 4));
+            Run("wait 2");
+            Assert.True(Ball.transform.position == new Vector3(0, 0.2f, 0));
+            Assert.Equal(0, GC.Score[0]);
+        }
 
         Run("press GameController.ShowMoveForButton");
         Assert.False(Hud.ShowMoveButton.interactable);

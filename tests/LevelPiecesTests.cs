@@ -63,6 +63,13 @@ public class LevelPiecesTests : Game
         Run("wait 0.5");
         Assert.NotEqual(x, Named("Obstacle").transform.position.x);
         Assert.True(Named("MovingPlane").transform.position.y < 1);
+
+        // Enabled again, the obstacle runs one chain of legs, not two: 2 s to the waypoint, 1 s back.
+        MoveThings mover = Named("Obstacle").GetComponent<MoveThings>();
+        mover.enabled = false;
+        mover.enabled = true;
+        Run("wait 3");
+        Assert.InRange(mover.transform.position.x, -2.55f, -2.45f);
     }
 
     [Fact]

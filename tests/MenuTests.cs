@@ -50,6 +50,16 @@ public class MenuTests : Game
 
         SaveAndRestart(7, 0.002f);
         Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
+
+        // A file cut short cannot be read: it counts as corrupt too, and is written anew.
+        GameData.savedData.NumberOfTurnsAllowedAbovePar = 7;
+        GameData.savedData.Save();
+        System.IO.File.WriteAllBytes(File("playerInfo.dat"), System.IO.File.ReadAllBytes(File("playerInfo.dat")).Take(100).ToArray());
+        Scenes.Start();
+        Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
+        Assert.Contains("panels: MainMenuPanel\n", Screen().Replace("\r", ""));
+        GameData.savedData.Load();
+        Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
     }
 
     [Fact] // Job 2

@@ -229,6 +229,11 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in Engine.coroutines)
+                if (co.owner == this) co.done = true;
+        }
     }
 
     public sealed class Coroutine
