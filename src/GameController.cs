@@ -586,7 +586,7 @@ public class GameController : MonoBehaviour
     else if (actionPhase == 3)
     {
       Vector2 point2d = new Vector2();
-      point2d = Input.GetTouch(0).position;
+      point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
 
       if (Input.touchCount == 1
           && Input.GetTouch(0).phase == TouchPhase.Moved && isShootable)
