@@ -185,6 +185,12 @@ public class GameController : MonoBehaviour
   public GameObject TutorialViewMouse;
   public GameObject TutorialShootMouse;
 
+  /// <summary>The first touch, or the mouse where there is no touch.</summary>
+  static Vector2 PointerPosition()
+  {
+    return Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+  }
+
   void Update()
   {
     if (GameData.savedData.chooseBallsColor)
@@ -193,7 +199,7 @@ public class GameController : MonoBehaviour
           || Input.GetMouseButtonDown(0))
       {
         Ray colorRay = new Ray();
-        colorRay = camera.ScreenPointToRay(Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition);
+        colorRay = camera.ScreenPointToRay(PointerPosition());
         RaycastHit colorHit;
         // Only layer 8 (mask 256) is tested, so only the circle and colour markers can be hit.
         LayerMask colorMask = 1 << 8;
@@ -501,9 +507,9 @@ public class GameController : MonoBehaviour
           if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
           {
             Ray ray = new Ray();
-            ray = camera.ScreenPointToRay(Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition);
+            ray = camera.ScreenPointToRay(PointerPosition());
             RaycastHit hit;
-            Vector2 punkt2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+            Vector2 punkt2d = PointerPosition();
             LayerMask mask = 1 << 8;
 
 
@@ -556,14 +562,14 @@ public class GameController : MonoBehaviour
             || Input.GetMouseButton(1)
             || Input.GetMouseButton(0)) && startPosition != new Vector2(Input.mousePosition.x, Input.mousePosition.y) && isShootable)
       {
-        Vector2 point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+        Vector2 point2d = PointerPosition();
         MoveCamera(point2d);
       }
       else if ((Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Stationary
           || startPosition == new Vector2(Input.mousePosition.x, Input.mousePosition.y))
           && !Input.GetMouseButtonUp(1) && !Input.GetMouseButtonUp(0) && isShootable)
       {
-        Vector2 point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+        Vector2 point2d = PointerPosition();
 
         ballCameraPositioner.transform.rigidbody.angularVelocity = new Vector3(0, 0, 0);
         CameraController.control.AdjustYZ();
@@ -586,7 +592,7 @@ public class GameController : MonoBehaviour
     else if (actionPhase == 3)
     {
       Vector2 point2d = new Vector2();
-      point2d = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
+      point2d = PointerPosition();
 
       if (Input.touchCount == 1
           && Input.GetTouch(0).phase == TouchPhase.Moved && isShootable)
