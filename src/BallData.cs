@@ -113,10 +113,8 @@ public class BallData : MonoBehaviour {
 			}
 			// Splashes spawn just above the top face of the water trigger, at the ball's x and z.
 			GameObject WaterParticle = Instantiate(GameController.control.WaterSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y + 0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
-			WaterParticle.GetComponent<ParticleEmitter>();
 			WaterParticle.particleEmitter.rndVelocity = new Vector3(6 * emiterPowerMultiplier,1 * emiterPowerMultiplier,6 * emiterPowerMultiplier);
 			GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
-			WaterSplash.GetComponent<ParticleEmitter>();
 			WaterSplash.particleEmitter.minEnergy = emiterPowerMultiplier * WaterSplash.particleEmitter.minEnergy;
 			WaterSplash.particleEmitter.maxEnergy = WaterSplash.particleEmitter.maxEnergy * (emiterPowerMultiplier / 0.5f + 0.5f);
 			WaterSplash.particleEmitter.minEmission = WaterSplash.particleEmitter.minEmission * emiterPowerMultiplier;
@@ -136,7 +134,6 @@ public class BallData : MonoBehaviour {
 			// A slow ball drifting in water makes no ripples.
 			if (gameObject.rigidbody.velocity.magnitude > 2f) {
 				GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
-				WaterSplash.GetComponent<ParticleEmitter>();
 				float emiterPowerMultiplier = gameObject.rigidbody.velocity.magnitude/20f;
 				if (emiterPowerMultiplier > 1f) {
 					emiterPowerMultiplier = 1f;

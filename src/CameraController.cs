@@ -114,7 +114,7 @@ public class CameraController : MonoBehaviour {
 				// The overview settings come from the level's object tagged DanePoziomu, read
 				// again every frame.
 				GameController.control.showWorldCoordinates = GameObject.FindGameObjectWithTag("DanePoziomu").transform.position;
-				DanePoziomu danePoziomu = GameObject.FindGameObjectWithTag("DanePoziomu").gameObject.GetComponent<DanePoziomu>();
+				DanePoziomu danePoziomu = GameObject.FindGameObjectWithTag("DanePoziomu").GetComponent<DanePoziomu>();
 				GameController.control.showWorldHeight = danePoziomu.ShowWorldHeight;
 				GameController.control.showWorldSpeed = danePoziomu.ShowWorldSpeed;
 				GameController.control.showWorldRange = danePoziomu.ShowWorldRange;
@@ -178,7 +178,7 @@ public class CameraController : MonoBehaviour {
 				}
 			}
 		}else{
-			Camera.main.transform.transform.RotateAround(new Vector3 (0f, 14f, -10f), new Vector3(0,0.2f,1),10 * Time.time, 40f );
+			Camera.main.transform.RotateAround(new Vector3 (0f, 14f, -10f), new Vector3(0,0.2f,1),10 * Time.time, 40f );
 		}
 		
 	}
@@ -262,7 +262,7 @@ public class CameraController : MonoBehaviour {
 		// The segment ends 0.9 units from the ball, so the ball's own collider isn't hit.
 		helperGOSec.transform.Translate (Vector3.forward * 0.9f);
 		
-		for (int i = 0, j = 100; i < j; i++) {		
+		for (int i = 0; i < 100; i++) {		
 			
 			// Casting both ways also catches walls whose faces point away from one end.
 			if (Physics.Linecast (helperGO.transform.position, helperGOSec.transform.position)){

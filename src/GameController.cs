@@ -198,8 +198,7 @@ public class GameController : MonoBehaviour
       if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began
           || Input.GetMouseButtonDown(0))
       {
-        Ray colorRay = new Ray();
-        colorRay = camera.ScreenPointToRay(PointerPosition());
+        Ray colorRay = camera.ScreenPointToRay(PointerPosition());
         RaycastHit colorHit;
         // Only layer 8 (mask 256) is tested, so only the circle and colour markers can be hit.
         LayerMask colorMask = 1 << 8;
@@ -506,8 +505,7 @@ public class GameController : MonoBehaviour
         {
           if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
           {
-            Ray ray = new Ray();
-            ray = camera.ScreenPointToRay(PointerPosition());
+            Ray ray = camera.ScreenPointToRay(PointerPosition());
             RaycastHit hit;
             Vector2 punkt2d = PointerPosition();
             LayerMask mask = 1 << 8;
@@ -591,8 +589,7 @@ public class GameController : MonoBehaviour
     }
     else if (actionPhase == 3)
     {
-      Vector2 point2d = new Vector2();
-      point2d = PointerPosition();
+      Vector2 point2d = PointerPosition();
 
       if (Input.touchCount == 1
           && Input.GetTouch(0).phase == TouchPhase.Moved && isShootable)
@@ -697,21 +694,17 @@ public class GameController : MonoBehaviour
           // The swipe heading is added to the current aim instead of replacing it. So the camera
           // direction and the swipe direction combine.
           ballCameraPositioner.transform.Rotate(pozycjonerObrotuKamery.transform.rotation.eulerAngles);
-          float predkosc = 0;
-          float predkoscScal = 0;
-          float predkoscKosc = 1;
-
 
           // Swipe speed is the pixel distance from the bottom of the backswing to release, divided
           // by seconds since the turnaround, divided by 250. For example, 500 px in 0.1 s gives
           // 500 / 0.1 / 250 = 20.
-          predkosc = Vector2.Distance(downPosition, punkt2d) / (Time.time - time) / 250;
+          float predkosc = Vector2.Distance(downPosition, punkt2d) / (Time.time - time) / 250;
           // Length factor is the world distance from touch-down to release / 6 + 0.6. A 3-unit
           // swipe gives 1.1, so the example above becomes 20 × 1.1 = 22.
-          predkoscScal = (Vector3.Distance(camera.ScreenToWorldPoint(startPosition), camera.ScreenToWorldPoint(punkt2d)) / 6) + 0.6f;
+          float predkoscScal = (Vector3.Distance(camera.ScreenToWorldPoint(startPosition), camera.ScreenToWorldPoint(punkt2d)) / 6) + 0.6f;
           HudManagment.control.SetPowerAndPercent(Math.Round(predkosc, 2).ToString(), Math.Round(predkoscScal, 2).ToString());
 
-          predkoscKosc = predkosc * predkoscScal;
+          float predkoscKosc = predkosc * predkoscScal;
 
           // The backswing depth (touch-down to lowest point) is capped at 1.2 world units. It
           // scales power by depth / 2 + 0.5, so between 0.5 and 1.1. A depth of 0.8 gives 0.9, so
@@ -1043,42 +1036,42 @@ public class GameController : MonoBehaviour
 
         if (typ == 1)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksWhiteRed,
+          Instantiate(control.FireworksWhiteRed,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 2)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksBlue,
+          Instantiate(control.FireworksBlue,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 3)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksWhite,
+          Instantiate(control.FireworksWhite,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 4)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksYellow,
+          Instantiate(control.FireworksYellow,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 5)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksYellowRed,
+          Instantiate(control.FireworksYellowRed,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 6)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksGreen,
+          Instantiate(control.FireworksGreen,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 7)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksGreenBlue,
+          Instantiate(control.FireworksGreenBlue,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         else if (typ == 8)
         {
-          GameObject fWork = (GameObject)Instantiate(control.FireworksWhiteBlue,
+          Instantiate(control.FireworksWhiteBlue,
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         RandTime = UnityEngine.Random.Range(5, 20) / 10f;
@@ -1775,8 +1768,8 @@ public class GameController : MonoBehaviour
   {
     yield return new WaitForSeconds(sec);
     ClearLinesNow();
-    LineRenderer liniaRed = (LineRenderer)Instantiate(shootLineRedPF) as LineRenderer;
-    LineRenderer liniaWhite = (LineRenderer)Instantiate(shootLineWhitePF) as LineRenderer;
+    LineRenderer liniaRed = Instantiate(shootLineRedPF) as LineRenderer;
+    LineRenderer liniaWhite = Instantiate(shootLineWhitePF) as LineRenderer;
 
 
 
@@ -2082,10 +2075,10 @@ public class GameController : MonoBehaviour
 
 
     Vector2 dirCurrentBall = (currentBallPos - point2d).normalized;
-    float currentBallAngle = (float)(Mathf.Atan2(dirCurrentBall.y, dirCurrentBall.x) * Mathf.Rad2Deg);
+    float currentBallAngle = Mathf.Atan2(dirCurrentBall.y, dirCurrentBall.x) * Mathf.Rad2Deg;
 
     Vector2 dirMousePos = (currentBallPos - startPosition).normalized;
-    float lastFramePosAngle = (float)(Mathf.Atan2(dirMousePos.y, dirMousePos.x) * Mathf.Rad2Deg);
+    float lastFramePosAngle = Mathf.Atan2(dirMousePos.y, dirMousePos.x) * Mathf.Rad2Deg;
 
 
     // The change in angle of the finger around the ball on screen drives the yaw. Changes above
@@ -2113,12 +2106,12 @@ public class GameController : MonoBehaviour
       float z;
       if (goingUp)
       {
-        linia2 = (LineRenderer)Instantiate(shootLineWhitePF) as LineRenderer;
+        linia2 = Instantiate(shootLineWhitePF) as LineRenderer;
         z = 11;
       }
       else
       {
-        linia2 = (LineRenderer)Instantiate(shootLineRedPF) as LineRenderer;
+        linia2 = Instantiate(shootLineRedPF) as LineRenderer;
         z = 10;
       }
 
@@ -2275,8 +2268,8 @@ public class GameController : MonoBehaviour
     Destroy(LineBackSwingOpposite);
 
 
-    LineBackSwing = (LineRenderer)Instantiate(linePF) as LineRenderer;
-    LineBackSwingOpposite = (LineRenderer)Instantiate(linePF) as LineRenderer;
+    LineBackSwing = Instantiate(linePF) as LineRenderer;
+    LineBackSwingOpposite = Instantiate(linePF) as LineRenderer;
 
     float sWzx;
     float sWzy;
@@ -2317,8 +2310,8 @@ public class GameController : MonoBehaviour
     Destroy(LinePowerSwing);
     Destroy(LinePowerSwingOpposite);
 
-    LinePowerSwing = (LineRenderer)Instantiate(linePF) as LineRenderer;
-    LinePowerSwingOpposite = (LineRenderer)Instantiate(linePF) as LineRenderer;
+    LinePowerSwing = Instantiate(linePF) as LineRenderer;
+    LinePowerSwingOpposite = Instantiate(linePF) as LineRenderer;
 
     float sWzx;
     float sWzy;
@@ -2543,7 +2536,6 @@ public class GameController : MonoBehaviour
     GameObject[] points = GameObject.FindGameObjectsWithTag("LookAtPoint");
     // Aim zones are read from tagged markers, and the markers are then destroyed. "Unlimited"
     // limits become ±9999, so those sides always pass.
-    LookAtPoints = null;
     LookAtPoints = new LookAtPoint[points.Length];
 
     for (int i = 0; i < LookAtPoints.Length; i++)

@@ -30,11 +30,11 @@ public class HudManagment : MonoBehaviour {
 
     public Text ChooseColorText;
 
-    public UnityEngine.UI.Selectable ShowMoveButton;
+    public Selectable ShowMoveButton;
 
-    public UnityEngine.UI.Selectable EndTryRunButton;
+    public Selectable EndTryRunButton;
 
-    public UnityEngine.GameObject EndLevelPanel;
+    public GameObject EndLevelPanel;
  
     public GameObject Tryb;
 

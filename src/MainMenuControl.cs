@@ -1280,8 +1280,7 @@ public class MainMenuControl : MonoBehaviour
 
         for (int i = 1; i <= GameData.savedData.customLevelList.Count; i++)
         {
-            Selectable buttonTemp;
-            buttonTemp = Instantiate(buttonPF) as Selectable;
+            Selectable buttonTemp = Instantiate(buttonPF) as Selectable;
             buttonTemp.gameObject.transform.SetParent(buttonsSetPanel.transform);
             // Buttons alternate between two columns by i % 2: odd i sits at x = -263 + 430 = 167,
             // even i at x = -263. Rows step down 170 per i / 2 (integer), so i = 1 is at y = -240
@@ -1295,8 +1294,7 @@ public class MainMenuControl : MonoBehaviour
             // The copy into a fresh local per iteration gives each lambda its own set number;
             // capturing the loop variable i would make every button see the value left after the
             // loop ends.
-            int tempNumber = 0;
-            tempNumber = i;
+            int tempNumber = i;
             script.buttonSettings.GetComponent<Button>().onClick.AddListener(() => control.EditCustomSet(tempNumber));
             script.buttonSettings.GetComponent<Button>().onClick.AddListener(() => AudioManagment.control.PlayMenuButton());
             // Set ids above 3 mark a user set in LevelOptionsSelect, which subtracts 3 again to

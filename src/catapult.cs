@@ -32,7 +32,7 @@ public class catapult : MonoBehaviour {
 		}
 	}
 	void Start () {
-		rigidbody.centerOfMass = new Vector3(0,-0.1f,0);;
+		rigidbody.centerOfMass = new Vector3(0,-0.1f,0);
 	}
 	void Update () {
 		
