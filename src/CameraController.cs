@@ -17,9 +17,9 @@ public class CameraController : MonoBehaviour {
 	private Vector3 lastBallPosition;
 	
 	private	Vector3	cameraSmoothVelocity;
-	private float smoothDumb = 0.3f;
-	private float smoothDumbx = 0.9f;
-	private float lerpDumb = 0.05f;
+	private float smoothTime = 0.3f;
+	private float smoothTimeX = 0.9f;
+	private float lerpFactor = 0.05f;
 	public	bool holeIn;
 	public	Vector3 flagaAround;
 	public	float wartoscY;
@@ -87,9 +87,9 @@ public class CameraController : MonoBehaviour {
 				// This 4-argument call goes to the TransformPositionExtend method. Its yaw is 15 *
 				// Time.time degrees, so the helper keeps circling at 15 degrees per second.
 				cameraHelper.transform.RotateAround(flagaAround, new Vector3(0, 1, 2), 15 * Time.time, 5f);
-				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothDumbx);	
-				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothDumb);	
-				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothDumb);	
+				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothTimeX);	
+				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothTime);	
+				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothTime);	
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (flagaAround);
 				// Each view adds cameraXView (-19 degrees by default) of pitch on top of LookAt.
@@ -103,9 +103,9 @@ public class CameraController : MonoBehaviour {
 					cameraHelper.transform.position = new Vector3(0f, 7.8f, -65f);
 				}
 
-				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothDumbx);	
-				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothDumb);	
-				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothDumb);	
+				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothTimeX);	
+				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothTime);	
+				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothTime);	
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (flagaAround);
 				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
@@ -120,9 +120,9 @@ public class CameraController : MonoBehaviour {
 				GameController.control.showWorldRange = danePoziomu.ShowWorldRange;
 				cameraHelper.transform.RotateAround(GameController.control.showWorldCoordinates, new Vector3(0, GameController.control.showWorldHeight, 2), GameController.control.showWorldSpeed * Time.time, GameController.control.showWorldRange);
 
-				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothDumbx);	
-				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothDumb);	
-				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothDumb);	
+				float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x, ref cameraSmoothVelocity.x, smoothTimeX);	
+				float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y, ref cameraSmoothVelocity.y, smoothTime);	
+				float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z, ref cameraSmoothVelocity.z, smoothTime);	
 				Camera.main.transform.position = new Vector3(x,y,z);
 				Camera.main.transform.LookAt (GameController.control.showWorldCoordinates);
 				Camera.main.transform.rotation = Quaternion.Euler(new Vector3 (Camera.main.transform.rotation.eulerAngles.x + cameraXView, Camera.main.transform.rotation.eulerAngles.y, Camera.main.transform.rotation.eulerAngles.z));
@@ -143,9 +143,9 @@ public class CameraController : MonoBehaviour {
 					lastBallPosition = GameController.control.currentBall.transform.position;
 			
 			
-					float x = Mathf.Lerp (Camera.main.transform.position.x, cameraHelper.transform.position.x, lerpDumb);	
-					float y = Mathf.Lerp (Camera.main.transform.position.y, cameraHelper.transform.position.y, lerpDumb);	
-					float z = Mathf.Lerp (Camera.main.transform.position.z, cameraHelper.transform.position.z, lerpDumb);	
+					float x = Mathf.Lerp (Camera.main.transform.position.x, cameraHelper.transform.position.x, lerpFactor);	
+					float y = Mathf.Lerp (Camera.main.transform.position.y, cameraHelper.transform.position.y, lerpFactor);	
+					float z = Mathf.Lerp (Camera.main.transform.position.z, cameraHelper.transform.position.z, lerpFactor);	
 
 					Camera.main.transform.position = new Vector3(x,y,z);
 					Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
@@ -168,9 +168,9 @@ public class CameraController : MonoBehaviour {
 					lastBallPosition = GameController.control.currentBall.transform.position;
 					
 					
-					float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x,ref cameraSmoothVelocity.x, smoothDumbx);	
-					float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y,ref cameraSmoothVelocity.y, smoothDumb);	
-					float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z,ref cameraSmoothVelocity.z, smoothDumb);	
+					float x = Mathf.SmoothDamp (Camera.main.transform.position.x, cameraHelper.transform.position.x,ref cameraSmoothVelocity.x, smoothTimeX);	
+					float y = Mathf.SmoothDamp (Camera.main.transform.position.y, cameraHelper.transform.position.y,ref cameraSmoothVelocity.y, smoothTime);	
+					float z = Mathf.SmoothDamp (Camera.main.transform.position.z, cameraHelper.transform.position.z,ref cameraSmoothVelocity.z, smoothTime);	
 					Camera.main.transform.position = new Vector3(x,y,z);
 					Camera.main.transform.LookAt(GameController.control.currentBall.transform.position);
 				
@@ -206,12 +206,12 @@ public class CameraController : MonoBehaviour {
 	/// Same as above, but with an explicit height and depth offset in place of the wall-adjusted
 	/// values.
 	/// </summary>
-	public void InstantCameraSet(float Changex, float Changey){
+	public void InstantCameraSet(float changeY, float changeZ){
 		cameraHelper.transform.position = GameController.control.currentBall.transform.position;
 		cameraHelper.transform.rotation = GameController.control.ballCameraPositioner.transform.rotation;
 		cameraHelper.transform.Translate(-Vector3.forward);
 		cameraHelper.transform.LookAt(GameController.control.currentBall.transform.position);
-		cameraHelper.transform.Translate(new Vector3(0,Changex,Changey));
+		cameraHelper.transform.Translate(new Vector3(0,changeY,changeZ));
 		cameraHelper.transform.LookAt(GameController.control.currentBall.transform.position);
 		lastBallPosition = GameController.control.currentBall.transform.position;
 		

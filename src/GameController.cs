@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour
 
 
   public bool fireWorksOn = false;
-  float timeTest;
+  float timeSinceFirework;
   float RandTime;
   public bool isShootable = true;
   public bool timeCompressionAllowed = true;
@@ -153,7 +153,7 @@ public class GameController : MonoBehaviour
     ZmianaTrybu();
     showWorldCoordinates = Vector3.zero;
     currentTurn = 0;
-    timeTest = 4.0F;
+    timeSinceFirework = 4.0F;
     RandTime = UnityEngine.Random.Range(5, 25) / 10f;
     coroutineOutOfBoundsStarted = false;
     potatoFight = false;
@@ -1010,7 +1010,7 @@ public class GameController : MonoBehaviour
 
     if (fireWorksOn)
     {
-      if (timeTest > RandTime)
+      if (timeSinceFirework > RandTime)
       {
         float xFW = 0;
         float yFW = 0;
@@ -1075,9 +1075,9 @@ public class GameController : MonoBehaviour
           new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
         }
         RandTime = UnityEngine.Random.Range(5, 20) / 10f;
-        timeTest = 0;
+        timeSinceFirework = 0;
       }
-      timeTest += Time.deltaTime;
+      timeSinceFirework += Time.deltaTime;
     }
   }
   public bool TutorialRoundForThisPlayer = false;
@@ -1216,8 +1216,8 @@ public class GameController : MonoBehaviour
     if (playersLeft.Count > 0)
     {
       playerNumber++;
-      bool hole = true;
-      while (hole)
+      bool searching = true;
+      while (searching)
       {
         // Wraps as soon as a missing index reaches numberOfPlayers − 1, so the last index is
         // skipped when it is no longer playing.
@@ -1231,7 +1231,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-          hole = false;
+          searching = false;
           break;
         }
       }
@@ -2157,7 +2157,7 @@ public class GameController : MonoBehaviour
   float time;
   /// <summary>
   /// Parses a string of ASCII digits with no sign, whitespace or overflow handling. Each character
-  /// adds its offset from '0' (48). For example, "6" gives 6 and "12" gives 12.
+  /// adds its offset from '0'. For example, "6" gives 6 and "12" gives 12.
   /// </summary>
   public static int IntParseFast(string value)
   {
@@ -2165,7 +2165,7 @@ public class GameController : MonoBehaviour
     for (int i = 0; i < value.Length; i++)
     {
       char letter = value[i];
-      result = 10 * result + (letter - 48);
+      result = 10 * result + (letter - '0');
     }
     return result;
   }
@@ -2387,12 +2387,12 @@ public class GameController : MonoBehaviour
       if (potatoFight)
       {
         allBalls[i] = Instantiate(thePotatoPF, StartPosition, Quaternion.identity) as GameObject;
-        BallData testScript = allBalls[i].GetComponent<BallData>();
+        BallData ballData = allBalls[i].GetComponent<BallData>();
         playersLeft.Add(i);
         playersScore[i].ball = allBalls[i];
 
-        testScript.playerNumber = i;
-        testScript.amIaPotato = true;
+        ballData.playerNumber = i;
+        ballData.amIaPotato = true;
 
         // Only ball 0 starts active; the others appear when their turn comes.
         if (i > 0)
@@ -2407,11 +2407,11 @@ public class GameController : MonoBehaviour
         {
           allBalls[i].GetComponent<MeshFilter>().mesh = control.simpleBall;
         }
-        BallData testScript = allBalls[i].GetComponent<BallData>();
+        BallData ballData = allBalls[i].GetComponent<BallData>();
         playersLeft.Add(i);
         playersScore[i].ball = allBalls[i];
 
-        testScript.playerNumber = i;
+        ballData.playerNumber = i;
 
         if (choosenColors.Count > i)
         {
@@ -2643,7 +2643,7 @@ public class GameController : MonoBehaviour
       Vector3 pozDarkBlueSet;
       Vector3 pozOrangeSet;
 
-      float vibeCheckGoin;
+      float markerScale;
 
       if (Screen.orientation.ToString() == "Portrait" || Screen.orientation.ToString() == "PortraitUpsideDown")
       {
@@ -2651,7 +2651,7 @@ public class GameController : MonoBehaviour
                                    camera.ScreenToWorldPoint(new Vector2(0, (Screen.height / 2))).y + 1.5f,
                                    10);
         isScreenOrientationPortrait = true;
-        vibeCheckGoin = 0.5f;
+        markerScale = 0.5f;
   }
       else
       {
@@ -2659,7 +2659,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y + 1.5f,
                                   10);
         isScreenOrientationPortrait = false;
-        vibeCheckGoin = 1f;
+        markerScale = 1f;
       }
       GameObject ColoredBall1 = Instantiate(chooseColorPF, pozWhiteSet, Quaternion.Euler(0, 0, 0)) as GameObject;
       coloredBallsLeft.Add(ColoredBall1);
@@ -2746,7 +2746,7 @@ public class GameController : MonoBehaviour
       ColoredBall6.name = "6";
       foreach (GameObject ColoredBall in coloredBallsLeft)
       {
-        ColoredBall.transform.localScale *= (vibeCheckGoin);
+        ColoredBall.transform.localScale *= markerScale;
       }
 
       // Markers are hidden during the tutorial and practice. They are shown again afterwards.

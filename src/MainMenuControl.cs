@@ -685,9 +685,9 @@ public class MainMenuControl : MonoBehaviour
             ActualBackground = Instantiate(SecLevel1Show, new Vector3(-14.2f, 14.2f + 1.91f, 36.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject; //tu wybieranie levelu
         }
         // The preview balls from AjustGraphicSettings are destroyed on both save and cancel.
-        foreach (GameObject od in MainMenuBallPerformance)
+        foreach (GameObject ball in MainMenuBallPerformance)
         {
-            Destroy(od);
+            Destroy(ball);
         }
     }
 
