@@ -112,9 +112,9 @@ public class BallData : MonoBehaviour {
 				emiterPowerMultiplier = 1f;
 			}
 			// Splashes spawn just above the top face of the water trigger, at the ball's x and z.
-			GameObject WaterParticle = Instantiate(GameController.control.WaterSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y + 0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
+			GameObject WaterParticle = Instantiate(GameController.control.WaterSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y + 0.01f, gameObject.transform.position.z), Quaternion.identity) as GameObject;
 			WaterParticle.particleEmitter.rndVelocity = new Vector3(6 * emiterPowerMultiplier,1 * emiterPowerMultiplier,6 * emiterPowerMultiplier);
-			GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
+			GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.identity) as GameObject;
 			WaterSplash.particleEmitter.minEnergy = emiterPowerMultiplier * WaterSplash.particleEmitter.minEnergy;
 			WaterSplash.particleEmitter.maxEnergy = WaterSplash.particleEmitter.maxEnergy * (emiterPowerMultiplier / 0.5f + 0.5f);
 			WaterSplash.particleEmitter.minEmission = WaterSplash.particleEmitter.minEmission * emiterPowerMultiplier;
@@ -133,7 +133,7 @@ public class BallData : MonoBehaviour {
 		else if (other.gameObject.name == "WaterFriction") {
 			// A slow ball drifting in water makes no ripples.
 			if (gameObject.rigidbody.velocity.magnitude > 2f) {
-				GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.Euler(0,0,0)) as GameObject;
+				GameObject WaterSplash = Instantiate(GameController.control.WaterSurfaceSplash, new Vector3(gameObject.transform.position.x, other.collider.bounds.center.y+other.collider.bounds.extents.y+0.01f, gameObject.transform.position.z), Quaternion.identity) as GameObject;
 				float emiterPowerMultiplier = gameObject.rigidbody.velocity.magnitude/20f;
 				if (emiterPowerMultiplier > 1f) {
 					emiterPowerMultiplier = 1f;

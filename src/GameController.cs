@@ -569,7 +569,7 @@ public class GameController : MonoBehaviour
       {
         Vector2 point2d = PointerPosition();
 
-        ballCameraPositioner.transform.rigidbody.angularVelocity = new Vector3(0, 0, 0);
+        ballCameraPositioner.transform.rigidbody.angularVelocity = Vector3.zero;
         CameraController.control.AdjustYZ();
         CameraController.control.InstantCameraRotation();
         startPosition = point2d;
@@ -1037,42 +1037,42 @@ public class GameController : MonoBehaviour
         if (typ == 1)
         {
           Instantiate(control.FireworksWhiteRed,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 2)
         {
           Instantiate(control.FireworksBlue,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 3)
         {
           Instantiate(control.FireworksWhite,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 4)
         {
           Instantiate(control.FireworksYellow,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 5)
         {
           Instantiate(control.FireworksYellowRed,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 6)
         {
           Instantiate(control.FireworksGreen,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 7)
         {
           Instantiate(control.FireworksGreenBlue,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         else if (typ == 8)
         {
           Instantiate(control.FireworksWhiteBlue,
-          new Vector3(xFW, yFW, zFW), Quaternion.Euler(0, 0, 0));
+          new Vector3(xFW, yFW, zFW), Quaternion.identity);
         }
         RandTime = UnityEngine.Random.Range(5, 20) / 10f;
         timeSinceFirework = 0;
@@ -1097,13 +1097,13 @@ public class GameController : MonoBehaviour
     // is fully reset.
     if (!potatoFight)
     {
-      currentBall.transform.rigidbody.angularVelocity = new Vector3(0, 0, 0);
-      currentBall.transform.rotation = Quaternion.Euler(0, 0, 0);
+      currentBall.transform.rigidbody.angularVelocity = Vector3.zero;
+      currentBall.transform.rotation = Quaternion.identity;
       currentBall.rigidbody.velocity = Vector3.zero;
     }
     else
     {
-      currentBall.rigidbody.angularVelocity = new Vector3(0, 0, 0);
+      currentBall.rigidbody.angularVelocity = Vector3.zero;
       currentBall.rigidbody.velocity = Vector3.zero;
       currentBall.transform.position = new Vector3(currentBall.transform.position.x, currentBall.transform.position.y + 0.1F, currentBall.transform.position.z);
     }
@@ -1495,8 +1495,8 @@ public class GameController : MonoBehaviour
   void TutorialRehit()
   {
     currentBall.transform.position = ballLastPosition;
-    currentBall.transform.rigidbody.angularVelocity = new Vector3(0, 0, 0);
-    currentBall.transform.rotation = Quaternion.Euler(0, 0, 0);
+    currentBall.transform.rigidbody.angularVelocity = Vector3.zero;
+    currentBall.transform.rotation = Quaternion.identity;
     currentBall.rigidbody.velocity = Vector3.zero;
     shootTimeLimitTimerIsOn = false;
     shootTimeLimitTimer = 0;
@@ -1842,7 +1842,7 @@ public class GameController : MonoBehaviour
     HudManagment.control.TutorialSecondText.text = string.Empty;
     HudManagment.control.TutorialText.text = string.Empty;
 
-    GameObject viewFinger = Instantiate(TutorialViewFinger, new Vector3(3f, 0, 10f), Quaternion.Euler(0, 0, 0)) as GameObject;
+    GameObject viewFinger = Instantiate(TutorialViewFinger, new Vector3(3f, 0, 10f), Quaternion.identity) as GameObject;
     float t = 0;
 
     // Seeds startPosition with the demo finger so the first MoveCamera step measures from where
@@ -1898,7 +1898,7 @@ public class GameController : MonoBehaviour
     }
     HudManagment.control.TutorialSecondText.text = string.Empty;
     HudManagment.control.TutorialText.text = string.Empty;
-    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.Euler(0, 0, 0)) as GameObject;
+    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.identity) as GameObject;
 
     while (t <= 1f)
     {
@@ -1991,7 +1991,7 @@ public class GameController : MonoBehaviour
     HudManagment.control.ShowMoveButton.gameObject.SetActive(true);
     HudManagment.control.EndTryRunButton.gameObject.SetActive(true);
     HudManagment.control.TutorialText.text = "Try until you are satisfactioned with your shot.";
-    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.Euler(0, 0, 0)) as GameObject;
+    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.identity) as GameObject;
 
     while (t <= 1f)
     {
@@ -2046,7 +2046,7 @@ public class GameController : MonoBehaviour
     float t = 0;
 
 
-    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.Euler(0, 0, 0)) as GameObject;
+    GameObject shootFinger = Instantiate(TutorialShootFinger, new Vector3(0.12f, -3.15f, 10f), Quaternion.identity) as GameObject;
 
     while (t <= 1f)
     {
@@ -2661,7 +2661,7 @@ public class GameController : MonoBehaviour
         isScreenOrientationPortrait = false;
         markerScale = 1f;
       }
-      GameObject ColoredBall1 = Instantiate(chooseColorPF, pozWhiteSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall1 = Instantiate(chooseColorPF, pozWhiteSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall1);
       ColoredBall1.name = "1";
       if (Screen.orientation.ToString() == "Portrait" || Screen.orientation.ToString() == "PortraitUpsideDown")
@@ -2676,7 +2676,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y + 1.5f,
                                   10);
       }
-      GameObject ColoredBall2 = Instantiate(chooseColorPF, pozYellowSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall2 = Instantiate(chooseColorPF, pozYellowSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall2);
       ColoredBall2.GetComponentInChildren<MeshRenderer>().material = yellow;
       ColoredBall2.name = "2";
@@ -2692,7 +2692,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y + 0.5f,
                                   10);
       }
-      GameObject ColoredBall3 = Instantiate(chooseColorPF, pozRedSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall3 = Instantiate(chooseColorPF, pozRedSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall3);
       ColoredBall3.GetComponentInChildren<MeshRenderer>().material = red;
       ColoredBall3.name = "3";
@@ -2708,7 +2708,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y + 0.5f,
                                   10);
       }
-      GameObject ColoredBall4 = Instantiate(chooseColorPF, pozPinkSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall4 = Instantiate(chooseColorPF, pozPinkSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall4);
       ColoredBall4.GetComponentInChildren<MeshRenderer>().material = pink;
       ColoredBall4.name = "4";
@@ -2724,7 +2724,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y - 0.5f,
                                   10);
       }
-      GameObject ColoredBall5 = Instantiate(chooseColorPF, pozDarkBlueSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall5 = Instantiate(chooseColorPF, pozDarkBlueSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall5);
       ColoredBall5.GetComponentInChildren<MeshRenderer>().material = darkBlue;
       ColoredBall5.name = "5";
@@ -2740,7 +2740,7 @@ public class GameController : MonoBehaviour
                                   camera.ScreenToWorldPoint(new Vector2(0, Screen.height / 2)).y - 0.5f,
                                   10);
       }
-      GameObject ColoredBall6 = Instantiate(chooseColorPF, pozOrangeSet, Quaternion.Euler(0, 0, 0)) as GameObject;
+      GameObject ColoredBall6 = Instantiate(chooseColorPF, pozOrangeSet, Quaternion.identity) as GameObject;
       coloredBallsLeft.Add(ColoredBall6);
       ColoredBall6.GetComponentInChildren<MeshRenderer>().material = orange;
       ColoredBall6.name = "6";

@@ -474,16 +474,16 @@ public class MainMenuControl : MonoBehaviour
         }
         else if (selectedLevelSet == 0)
         {
-            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.identity) as GameObject;
         }
         
         else if (selectedLevelSet == 1)
         {
-            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;//tu wybieranie levelu
+            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.identity) as GameObject;//tu wybieranie levelu
         }
         else if (selectedLevelSet == 2)
         {
-            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-17.1f, 14.2f, 26f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject; //tu wybieranie levelu
+            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-17.1f, 14.2f, 26f), Quaternion.identity) as GameObject; //tu wybieranie levelu
                                                                                                                                                  
         }
     }
@@ -544,7 +544,7 @@ public class MainMenuControl : MonoBehaviour
     {
         GameOptionsPanel.SetActive(false);
         Destroy(ActualBackground);
-        ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 17.6f, 71f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+        ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 17.6f, 71f), Quaternion.identity) as GameObject;
         AdjustPefrormancePanel.SetActive(true);
 
         if (GameData.savedData.animatedCloth == true)
@@ -571,7 +571,7 @@ public class MainMenuControl : MonoBehaviour
             ComplexBallMeshText.text = "v";
             for (int i = 0; i < 6; i++)
             {
-                GameObject tempBall = Instantiate(GameController.control.theBallPF, new Vector3(0, 7, -28 + i), Quaternion.Euler(0, 0, 0)) as GameObject;
+                GameObject tempBall = Instantiate(GameController.control.theBallPF, new Vector3(0, 7, -28 + i), Quaternion.identity) as GameObject;
                 tempBall.GetComponent<BallData>().enabled = false;
                 tempBall.rigidbody.drag = 0;
                 MainMenuBallPerformance[i] = tempBall;
@@ -582,7 +582,7 @@ public class MainMenuControl : MonoBehaviour
             ComplexBallMeshText.text = "x";
             for (int i = 0; i < 6; i++)
             {
-                GameObject tempBall = Instantiate(GameController.control.theBallPF, new Vector3(0, 7, -28 + i), Quaternion.Euler(0, 0, 0)) as GameObject;
+                GameObject tempBall = Instantiate(GameController.control.theBallPF, new Vector3(0, 7, -28 + i), Quaternion.identity) as GameObject;
                 tempBall.GetComponent<BallData>().enabled = false;
                 tempBall.rigidbody.drag = 0;
                 tempBall.GetComponent<MeshFilter>().mesh = GameController.control.simpleBall;
@@ -614,13 +614,13 @@ public class MainMenuControl : MonoBehaviour
         // Each call toggles between the normal preview scene and the dark preview scene.
         if (darkMapOn == true)
         {
-            ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 17.6f, 71f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 17.6f, 71f), Quaternion.identity) as GameObject;
             darkMapOn = false;
             SwitchToDarkMarker.text = "x";
         }
         else
         {
-            ActualBackground = Instantiate(Easy8Show, new Vector3(0.4f, 6f-4.42f, 8.43f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy8Show, new Vector3(0.4f, 6f-4.42f, 8.43f), Quaternion.identity) as GameObject;
             darkMapOn = true;
             SwitchToDarkMarker.text = "v";
         }
@@ -643,7 +643,7 @@ public class MainMenuControl : MonoBehaviour
         if (darkMapOn == true)
         {
             Destroy(ActualBackground);
-            ActualBackground = Instantiate(Easy8Show, new Vector3(0.4f, 6f - 4.42f, 8.43f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy8Show, new Vector3(0.4f, 6f - 4.42f, 8.43f), Quaternion.identity) as GameObject;
         }
 
     }
@@ -674,15 +674,15 @@ public class MainMenuControl : MonoBehaviour
         // Each built-in set brings back the preview of its first hole.
         if (levelSetSelected == 0)
         {
-            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10f, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10f, -1.3f), Quaternion.identity) as GameObject;
         }
         else if (levelSetSelected == 1)
         {
-            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.identity) as GameObject;
         }
         else if (levelSetSelected == 2)
         {
-            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-14.2f, 14.2f + 1.91f, 36.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject; //tu wybieranie levelu
+            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-14.2f, 14.2f + 1.91f, 36.5f), Quaternion.identity) as GameObject; //tu wybieranie levelu
         }
         // The preview balls from AjustGraphicSettings are destroyed on both save and cancel.
         foreach (GameObject ball in MainMenuBallPerformance)
@@ -965,223 +965,223 @@ public class MainMenuControl : MonoBehaviour
         Destroy(ActualBackground); 
         if (levelId == 1)
         {
-            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level1Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 2)
         {
-            ActualBackground = Instantiate(Level2Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level2Show, new Vector3(-2.4f, 10, -1.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 3)
         {
-            ActualBackground = Instantiate(Level3Show, new Vector3(2.4f, 13.5f, -9.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level3Show, new Vector3(2.4f, 13.5f, -9.7f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 4)
         {
-            ActualBackground = Instantiate(Level4Show, new Vector3(0f, 10, -7.2f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level4Show, new Vector3(0f, 10, -7.2f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 5)
         {
-            ActualBackground = Instantiate(Level5Show, new Vector3(-4.5f, 10, -45f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level5Show, new Vector3(-4.5f, 10, -45f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 6)
         {
-            ActualBackground = Instantiate(Level6Show, new Vector3(-28.4f, 10, 2.2f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level6Show, new Vector3(-28.4f, 10, 2.2f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 7)
         {
-            ActualBackground = Instantiate(Level7Show, new Vector3(-34, 10, -9f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level7Show, new Vector3(-34, 10, -9f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 8)
         {
-            ActualBackground = Instantiate(Level8Show, new Vector3(-13.1f, 10, 2.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level8Show, new Vector3(-13.1f, 10, 2.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 9)
         {
-            ActualBackground = Instantiate(Level9Show, new Vector3(-14.5f, 10, 8.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level9Show, new Vector3(-14.5f, 10, 8.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 10)
         {
-            ActualBackground = Instantiate(Level10Show, new Vector3(13.7f, 10, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level10Show, new Vector3(13.7f, 10, -1.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 11)
         {
-            ActualBackground = Instantiate(Level11Show, new Vector3(-6.7f, 10, 6.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level11Show, new Vector3(-6.7f, 10, 6.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 12)
         {
-            ActualBackground = Instantiate(Level12Show, new Vector3(-1.7f, 10, 21.4f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level12Show, new Vector3(-1.7f, 10, 21.4f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 13)
         {
-            ActualBackground = Instantiate(Level13Show, new Vector3(0, 10, 21.2f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level13Show, new Vector3(0, 10, 21.2f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 14)
         {
-            ActualBackground = Instantiate(Level14Show, new Vector3(-0.4f, 17.4f, 3.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level14Show, new Vector3(-0.4f, 17.4f, 3.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 15)
         {
-            ActualBackground = Instantiate(Level15Show, new Vector3(-1.9f, 10, -6.9f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level15Show, new Vector3(-1.9f, 10, -6.9f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 16)
         {
-            ActualBackground = Instantiate(Level16Show, new Vector3(0f, 10, 15.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level16Show, new Vector3(0f, 10, 15.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 17)
         {
-            ActualBackground = Instantiate(Level17Show, new Vector3(-7f, 11.4f, 28f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level17Show, new Vector3(-7f, 11.4f, 28f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 18)
         {
-            ActualBackground = Instantiate(Level18Show, new Vector3(-4.2f, 10, 14.1f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Level18Show, new Vector3(-4.2f, 10, 14.1f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 19)
         {
-            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy1Show, new Vector3(11f, 11.2f, -4.7f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 20)
         {
-            ActualBackground = Instantiate(Easy2Show, new Vector3(0f, 10, 17.4f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy2Show, new Vector3(0f, 10, 17.4f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 21)
         {
-            ActualBackground = Instantiate(Easy3Show, new Vector3(-12f, 10, 5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy3Show, new Vector3(-12f, 10, 5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 22)
         {
-            ActualBackground = Instantiate(Easy4Show, new Vector3(6.6f, 10, -34.2f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy4Show, new Vector3(6.6f, 10, -34.2f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 23)
         {
-            ActualBackground = Instantiate(Easy5Show, new Vector3(-1f, 6.5f, -17.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy5Show, new Vector3(-1f, 6.5f, -17.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 24)
         {
-            ActualBackground = Instantiate(Easy6Show, new Vector3(-4.3f, 11.4f, -40f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy6Show, new Vector3(-4.3f, 11.4f, -40f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 25)
         {
-            ActualBackground = Instantiate(Easy7Show, new Vector3(-7.6f, 10, 20.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy7Show, new Vector3(-7.6f, 10, 20.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 26)
         {
-            ActualBackground = Instantiate(Easy8Show, new Vector3(0f, 10f, 8f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy8Show, new Vector3(0f, 10f, 8f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 27)
         {
-            ActualBackground = Instantiate(Easy9Show, new Vector3(1.1f, 10, 29f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy9Show, new Vector3(1.1f, 10, 29f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 28)
         {
-            ActualBackground = Instantiate(Easy10Show, new Vector3(8.6f, 3.8f, 3.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy10Show, new Vector3(8.6f, 3.8f, 3.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 29)
         {
-            ActualBackground = Instantiate(Easy11Show, new Vector3(-37.5f, 10f, -95.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy11Show, new Vector3(-37.5f, 10f, -95.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 30)
         {
-            ActualBackground = Instantiate(Easy12Show, new Vector3(0, 2.4f, -30.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy12Show, new Vector3(0, 2.4f, -30.7f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 31)
         {
-            ActualBackground = Instantiate(Easy13Show, new Vector3(0f, 7f, -47.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy13Show, new Vector3(0f, 7f, -47.7f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 32)
         {
-            ActualBackground = Instantiate(Easy14Show, new Vector3(23f, 7.2f, -6.2f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy14Show, new Vector3(23f, 7.2f, -6.2f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 33)
         {
-            ActualBackground = Instantiate(Easy15Show, new Vector3(1.7f, 10, -82.7f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy15Show, new Vector3(1.7f, 10, -82.7f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 34)
         {
-            ActualBackground = Instantiate(Easy16Show, new Vector3(-8.6f, 10, -57f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy16Show, new Vector3(-8.6f, 10, -57f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 35)
         {
-            ActualBackground = Instantiate(Easy17Show, new Vector3(0f, 10f, 37.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy17Show, new Vector3(0f, 10f, 37.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 36)
         {
-            ActualBackground = Instantiate(Easy18Show, new Vector3(2.5f, -19f, 0), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Easy18Show, new Vector3(2.5f, -19f, 0), Quaternion.identity) as GameObject;
         }
         else if (levelId == 37)
         {
-            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-17.1f, 14.2f, 26f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel1Show, new Vector3(-17.1f, 14.2f, 26f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 38)
         {
-            ActualBackground = Instantiate(SecLevel2Show, new Vector3(0f, 10f, 27.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel2Show, new Vector3(0f, 10f, 27.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 39)
         {
-            ActualBackground = Instantiate(SecLevel3Show, new Vector3(-12f, 10, 5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel3Show, new Vector3(-12f, 10, 5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 40)
         {
-            ActualBackground = Instantiate(SecLevel4Show, new Vector3(0f, 10f, 9.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel4Show, new Vector3(0f, 10f, 9.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 41)
         {
-            ActualBackground = Instantiate(SecLevel5Show, new Vector3(1.2f, 1.8f, 5.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel5Show, new Vector3(1.2f, 1.8f, 5.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 42)
         {
-            ActualBackground = Instantiate(SecLevel6Show, new Vector3(-13.5f, 10f, 8.4f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel6Show, new Vector3(-13.5f, 10f, 8.4f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 43)
         {
-            ActualBackground = Instantiate(SecLevel7Show, new Vector3(-7.6f, 10, 20.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel7Show, new Vector3(-7.6f, 10, 20.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 44)
         {
-            ActualBackground = Instantiate(SecLevel8Show, new Vector3(0f, 10f, 8f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel8Show, new Vector3(0f, 10f, 8f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 45)
         {
-            ActualBackground = Instantiate(SecLevel9Show, new Vector3(1.1f, 10, 22f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel9Show, new Vector3(1.1f, 10, 22f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 46)
         {
-            ActualBackground = Instantiate(SecLevel10Show, new Vector3(0f, 7.7f, 22f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel10Show, new Vector3(0f, 7.7f, 22f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 47)
         {
-            ActualBackground = Instantiate(SecLevel11Show, new Vector3(12f, 10, -6.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel11Show, new Vector3(12f, 10, -6.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 48)
         {
-            ActualBackground = Instantiate(SecLevel12Show, new Vector3(-3.8f, 10, 12.6f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel12Show, new Vector3(-3.8f, 10, 12.6f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 49)
         {
-            ActualBackground = Instantiate(SecLevel13Show, new Vector3(0f, 7, 20f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel13Show, new Vector3(0f, 7, 20f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 50)
         {
-            ActualBackground = Instantiate(SecLevel14Show, new Vector3(-16.3f, 4.5f - 4, -13.5f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel14Show, new Vector3(-16.3f, 4.5f - 4, -13.5f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 51)
         {
-            ActualBackground = Instantiate(SecLevel15Show, new Vector3(-16.4f, 10, -1.3f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel15Show, new Vector3(-16.4f, 10, -1.3f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 52)
         {
-            ActualBackground = Instantiate(SecLevel16Show, new Vector3(0, 10, 49f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel16Show, new Vector3(0, 10, 49f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 53)
         {
-            ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 10f, 63f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel17Show, new Vector3(0, 10f, 63f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 54)
         {
-            ActualBackground = Instantiate(SecLevel18Show, new Vector3(-2.4f, 10, 31f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(SecLevel18Show, new Vector3(-2.4f, 10, 31f), Quaternion.identity) as GameObject;
         }
         else if (levelId == 55)
         {
-            ActualBackground = Instantiate(Bonus1Show, new Vector3(26.7f, 10, 15.4f), Quaternion.Euler(new Vector3(0, 0, 0))) as GameObject;
+            ActualBackground = Instantiate(Bonus1Show, new Vector3(26.7f, 10, 15.4f), Quaternion.identity) as GameObject;
         }
     }
 
@@ -1286,7 +1286,7 @@ public class MainMenuControl : MonoBehaviour
             // even i at x = -263. Rows step down 170 per i / 2 (integer), so i = 1 is at y = -240
             // and i = 2 and 3 are at y = -410.
             buttonTemp.GetComponent<RectTransform>().anchoredPosition = new Vector2(-263 + ((i % 2) * 430), -240 + Mathf.Round(i / 2) * -170);
-            buttonTemp.transform.localScale = new Vector3(1, 1, 1);
+            buttonTemp.transform.localScale = Vector3.one;
             ButtonCustomSetButtonsScript script = buttonTemp.GetComponent<ButtonCustomSetButtonsScript>();
             // Custom sets are shown numbered after the three built-in sets, so custom set 1 is
             // labelled 4.
