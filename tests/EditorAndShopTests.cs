@@ -4,12 +4,12 @@ using Soomla.Store.Example;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 and 7: the own-course editor and the shop.
+// The own-course editor and the shop.
 public class EditorAndShopTests : Game
 {
     string Edit(params string[] commands) => Run(new[] { "press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "press MainMenuControl.ButtonAddCustomSet" }.Concat(commands).ToArray());
 
-    [Fact] // Job 6
+    [Fact]
     public void AnOwnCourseIsMadeEditedAndKeptAcrossStarts()
     {
         string screen = Edit("press MainMenuControl.AddLevelToCustomSet 5", "press MainMenuControl.AddLevelToCustomSet -1", "press MainMenuControl.AddLevelToCustomSet 7",
@@ -37,7 +37,7 @@ public class EditorAndShopTests : Game
         Assert.Contains("panels: LevelSetPanel", Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "screen"));
     }
 
-    [Fact] // Job 6
+    [Fact]
     public void DeleteCancelAndViewLevel()
     {
         Edit("press MainMenuControl.AddLevelToCustomSet 2", "press MainMenuControl.AddCustomLevel");
@@ -60,7 +60,7 @@ public class EditorAndShopTests : Game
         Assert.Contains("PanelForCustomLevel", Screen());
     }
 
-    [Fact] // Job 6: paid ranges and the random codes that reach them open the shop
+    [Fact] // Paid ranges and the random codes that reach them open the shop
     public void PaidHolesOpenTheShopWhileUnpaid()
     {
         Edit();
@@ -75,7 +75,7 @@ public class EditorAndShopTests : Game
         Assert.False(Menu.shopPanel.activeSelf);
     }
 
-    [Fact] // Job 6: at most 18 holes; the first cannot move up nor the last down
+    [Fact] // At most 18 holes; the first cannot move up nor the last down
     public void TheEditorKeepsItsBounds()
     {
         Edit();
@@ -85,7 +85,7 @@ public class EditorAndShopTests : Game
         Assert.Equal(Enumerable.Range(1, 18), GameData.savedData.customLevelList[0].customLevelList);
     }
 
-    [Fact] // Job 7
+    [Fact]
     public void ShopShowsPricesAndPurchasesStayUnpaid()
     {
         string screen = Run("press MainMenuControl.OpenShopWindow", "screen");
@@ -99,7 +99,7 @@ public class EditorAndShopTests : Game
         Assert.True(Menu.shopEnterButton.activeSelf);
     }
 
-    [Fact] // Job 7: owned items unlock, and coming back to the menu re-applies them
+    [Fact] // Owned items unlock, and coming back to the menu re-applies them
     public void OwnedItemsUnlockAndTheShopButtonHides()
     {
         StoreInventory.GiveItem(MinigolfPaidAssets.FULL_GAME_ID, 1);
@@ -114,7 +114,7 @@ public class EditorAndShopTests : Game
         Assert.Contains("[scene] 19", Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "press MainMenuControl.LevelOptionsSelect 1", "press MainMenuControl.StartGame"));
     }
 
-    [Fact] // Job 7: each item unlocks its own part
+    [Fact] // Each item unlocks its own part
     public void EachOwnedItemUnlocksItsOwnPart()
     {
         StoreInventory.GiveItem(MinigolfPaidAssets.SECONDSET_ID, 1);

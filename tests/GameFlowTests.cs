@@ -4,13 +4,13 @@ using Soomla.Store.Example;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16 and 19-22: the tutorial, progression, the bonus hole, the in-game menu and the ads.
+// The tutorial, progression, the bonus hole, the in-game menu and the ads.
 public class GameFlowTests : Game
 {
     /// <summary>Holes the current hole in one and waits for the scorecard.</summary>
     string HoleInOne() => Swing() + Run("wait 6");
 
-    [Fact] // Job 16
+    [Fact]
     public void TheFirstGameTeachesThenAsksPracticeOrPlay()
     {
         string tutorial = StartGame() + Screen();
@@ -27,7 +27,7 @@ public class GameFlowTests : Game
         Assert.False(GameData.savedData.tutorial);
     }
 
-    [Fact] // Job 19
+    [Fact]
     public void ATapAfterTheScorecardPlaysTheNextHole()
     {
         NoTutorial();
@@ -38,7 +38,7 @@ public class GameFlowTests : Game
         Assert.True(Ball.activeSelf && Ball.transform.position == new Vector3(0, 0.2f, 0));
     }
 
-    [Fact] // Job 19: the holing stroke's 60 s shot timer does not run on into the next hole
+    [Fact] // The holing stroke's 60 s shot timer does not run on into the next hole
     public void EachHoleStartsWithTheShotTimerOff()
     {
         NoTutorial();
@@ -62,7 +62,7 @@ public class GameFlowTests : Game
         HoleInOne();
     }
 
-    [Fact] // Job 19
+    [Fact]
     public void TheLastHoleEndsWithFireworksAndTheRateMePanel()
     {
         PlayLastHole();
@@ -77,7 +77,7 @@ public class GameFlowTests : Game
         Assert.True(GameData.savedData.ratedMe);
     }
 
-    [Fact] // Job 19
+    [Fact]
     public void RateMeLaterAsksAgainAndNeverDoesNot()
     {
         PlayLastHole();
@@ -95,7 +95,7 @@ public class GameFlowTests : Game
         Assert.Contains("[scene] 0", Run("touch 100 400", "release"));
     }
 
-    [Fact] // Job 19: an own course plays its holes in order, then ends
+    [Fact] // An own course plays its holes in order, then ends
     public void AnOwnCoursePicksItsNextHole()
     {
         NoTutorial();
@@ -110,7 +110,7 @@ public class GameFlowTests : Game
         Assert.Contains("[scene] 0", Run("touch 100 400", "release", "wait 0.1"));
     }
 
-    [Fact] // Job 20
+    [Fact]
     public void TheBonusHoleAsksForPotatoes()
     {
         NoTutorial();
@@ -133,7 +133,7 @@ public class GameFlowTests : Game
         Assert.True(GC.rateMePanel.activeSelf);
     }
 
-    [Fact] // Job 21
+    [Fact]
     public void TheInGameMenu()
     {
         NoTutorial();
@@ -167,7 +167,7 @@ public class GameFlowTests : Game
         Run("wait 0.1");
     }
 
-    [Fact] // Job 22
+    [Fact]
     public void EveryFourthHoleShowsAnAd()
     {
         PlayHole4();
@@ -180,7 +180,7 @@ public class GameFlowTests : Game
         Assert.Contains("[scene] 5", next);
     }
 
-    [Fact] // Job 22: with no ad ready a countdown waits 3 s, then the game goes on
+    [Fact] // With no ad ready a countdown waits 3 s, then the game goes on
     public void AMissingAdTimesOutAfterThreeSeconds()
     {
         PlayHole4();
@@ -194,7 +194,7 @@ public class GameFlowTests : Game
         Assert.DoesNotContain("[ad] shown", next);
     }
 
-    [Fact] // Job 22
+    [Fact]
     public void NoAdsWhenNoAdsIsOwned()
     {
         StoreInventory.GiveItem(MinigolfPaidAssets.NO_ADS_LIFETIME_PRODUCT_ID, 1);

@@ -2,12 +2,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 9-18: playing a hole.
+// Playing a hole.
 public class HoleTests : Game
 {
     public HoleTests() => NoTutorial();
 
-    [Fact] // Job 9
+    [Fact]
     public void AHoleSetsUpABallForEachPlayerAtTheTee()
     {
         GC.ballCameraPositioner.transform.rotation = Quaternion.Euler(0, 90, 0); // turned away from the flag
@@ -27,7 +27,7 @@ public class HoleTests : Game
         Assert.True(GC.ballCameraPositioner.transform.forward.z > 0.999f, "aims at the flag");
     }
 
-    [Fact] // Job 10
+    [Fact]
     public void DraggingOffTheCircleTurnsTheAimAndTheCamera()
     {
         StartGame();
@@ -38,7 +38,7 @@ public class HoleTests : Game
         Assert.True(Vector3.Distance(camera, Camera.main.transform.position) > 0.5f);
     }
 
-    [Fact] // Job 11
+    [Fact]
     public void TheSwingLaunchesTheBallAndCountsTheStroke()
     {
         StartGame();
@@ -52,7 +52,7 @@ public class HoleTests : Game
         Assert.Equal(0, GC.actionPhase);
     }
 
-    [Fact] // Job 11: the launch speed is capped at 50; the hit sound keeps the uncapped power
+    [Fact] // The launch speed is capped at 50; the hit sound keeps the uncapped power
     public void AFastSwingIsCappedAt50()
     {
         StartGame();
@@ -61,7 +61,7 @@ public class HoleTests : Game
         Assert.Contains("[sound] golfHit4 0.6", swing);
     }
 
-    [Fact] // Job 11: a lift before the upswing, or an upswing slower than 1.2 s, cancels
+    [Fact] // A lift before the upswing, or an upswing slower than 1.2 s, cancels
     public void SwingsAreCancelled()
     {
         StartGame();
@@ -79,7 +79,7 @@ public class HoleTests : Game
         Assert.Equal(0, GC.Score[0]);
     }
 
-    [Fact] // Job 12
+    [Fact]
     public void ATapSpeedsTimeUpAndTheTurnEndsWhenTheBallStops()
     {
         StartGame();
@@ -98,7 +98,7 @@ public class HoleTests : Game
         Assert.Equal(1, GC.Score[0]);
     }
 
-    [Fact] // Job 12
+    [Fact]
     public void TheNoStopZoneHoldsTheTurnUntilThe60SecondLimit()
     {
         StartGame();
@@ -112,7 +112,7 @@ public class HoleTests : Game
         Assert.Equal(1, Time.timeScale);
     }
 
-    [Fact] // Job 12
+    [Fact]
     public void TheSpeedStopZoneRestoresNormalTime()
     {
         StartGame();
@@ -129,7 +129,7 @@ public class HoleTests : Game
         Assert.True(GC.timeCompressionAllowed);
     }
 
-    [Fact] // Job 13
+    [Fact]
     public void AFallBelowTheFloorCostsAStrokeAndPutsTheBallBack()
     {
         StartGame();
@@ -143,7 +143,7 @@ public class HoleTests : Game
         Assert.Equal(1, GC.actionPhase);
     }
 
-    [Fact] // Job 14
+    [Fact]
     public void HoleInShowsTheResultThenTheScorecard()
     {
         StartGame();
@@ -165,7 +165,7 @@ public class HoleTests : Game
         Assert.Equal(5, GC.actionPhase);
     }
 
-    [Fact] // Job 15
+    [Fact]
     public void TheTurnPassesAndTheFinishedBallBecomesAGhost()
     {
         StartGame(players: 2);
@@ -180,7 +180,7 @@ public class HoleTests : Game
         Assert.Equal(GC.yellow, Ball.GetComponent<MeshRenderer>().material);
     }
 
-    [Fact] // Job 15
+    [Fact]
     public void APlayerChoosesAColourByTappingAMarker()
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 2", "press MainMenuControl.LevelOptionsSelect 0",
@@ -204,7 +204,7 @@ public class HoleTests : Game
         Assert.Equal(GC.yellow, GC.allBalls[1].GetComponent<MeshRenderer>().material);
     }
 
-    [Fact] // Job 17
+    [Fact]
     public void PracticeRoundsPutTheBallBackAndCountNoStroke()
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "press MainMenuControl.LevelOptionsSelect 0",
@@ -235,7 +235,7 @@ public class HoleTests : Game
         Assert.Equal(1, GC.Score[0]);
     }
 
-    [Fact] // Job 18
+    [Fact]
     public void TheWorldButtonOrbitsTheLevelUntilATap()
     {
         StartGame();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 23 and 25: the level pieces and the power bars, on hole 1.
+// The level pieces and the power bars, on hole 1.
 public class LevelPiecesTests : Game
 {
     public LevelPiecesTests()
@@ -119,7 +119,7 @@ public class LevelPiecesTests : Game
         Assert.Contains("[sound] plasticHit 1", Run("wait 1"));
     }
 
-    [Fact] // Job 25
+    [Fact]
     public void PowerBarsAreDrawnAndCleared()
     {
         Run("press GameController.CreateBackPowerBar shootLineRedPF 0.5 1", "press GameController.CreatePowerBar shootLineWhitePF 1 -1");

@@ -4,10 +4,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-8: the menu in scene 0.
+// The menu in scene 0.
 public class MenuTests : Game
 {
-    [Fact] // Job 1
+    [Fact]
     public void StartUpWithoutDataResetsEveryOptionAndSavesIt()
     {
         Assert.True(System.IO.File.Exists(File("playerInfo.dat")) && System.IO.File.Exists(File("Performance.dat")));
@@ -26,7 +26,7 @@ public class MenuTests : Game
         Scenes.Start();
     }
 
-    [Fact] // Job 1: the fastest and the slowest step the buttons reach are both kept
+    [Fact] // The fastest and the slowest step the buttons reach are both kept
     public void SavedSettingsAreKeptAndTheSavedPhysicsStepIsInForce()
     {
         for (int i = 0; i < 5; i++) Menu.AddPhysicsRefresRate();
@@ -41,7 +41,7 @@ public class MenuTests : Game
         Assert.Equal(slowest, Time.fixedDeltaTime);
     }
 
-    [Fact] // Job 1: a step outside 0.0025..0.075 s counts as corrupt data
+    [Fact] // A step outside 0.0025..0.075 s counts as corrupt data
     public void AStepOutOfRangeResetsEveryOption()
     {
         SaveAndRestart(7, 0.1f);
@@ -62,7 +62,7 @@ public class MenuTests : Game
         Assert.Equal(10, GameData.savedData.NumberOfTurnsAllowedAbovePar);
     }
 
-    [Fact] // Job 2
+    [Fact]
     public void MenuNavigation()
     {
         Assert.Contains("panels: PlayerSetupPanel", Run("press MainMenuControl.PlayerSetupSelect", "screen"));
@@ -76,7 +76,7 @@ public class MenuTests : Game
         Assert.Contains("[quit]", Run("press MainMenuControl.ExitGame"));
     }
 
-    [Fact] // Job 3
+    [Fact]
     public void PaidCoursesOpenTheShopWhileUnpaid()
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1");
@@ -84,7 +84,7 @@ public class MenuTests : Game
         Assert.Contains("panels: LevelSetPanel, shopPanel", Run("press MainMenuControl.LevelOptionsSelect 2", "screen"));
     }
 
-    [Fact] // Job 3
+    [Fact]
     public void TheFreeCourseShowsItsPreviewAndTheOptionsForSeveralPlayers()
     {
         string screen = Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 2", "press MainMenuControl.LevelOptionsSelect 0", "screen");
@@ -97,7 +97,7 @@ public class MenuTests : Game
         Assert.DoesNotContain("PlayersInteractionsOption", screen);
     }
 
-    [Fact] // Job 4
+    [Fact]
     public void GameOptionsAreSaved()
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 2", "press MainMenuControl.LevelOptionsSelect 0");
@@ -115,7 +115,7 @@ public class MenuTests : Game
         Assert.True(GameData.savedData.chooseBallsColor);
     }
 
-    [Fact] // Job 4: the allowed strokes stay within 3..15
+    [Fact] // The allowed strokes stay within 3..15
     public void AllowedStrokesStayWithinTheirBounds()
     {
         for (int i = 0; i < 8; i++) Menu.AddNumberOfAllowedTurns();
@@ -126,7 +126,7 @@ public class MenuTests : Game
 
     static GameObject[] Clones(string name) => Engine.Find<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray();
 
-    [Fact] // Job 5
+    [Fact]
     public void GraphicSettingsPreviewAndSave()
     {
         string screen = Run("press MainMenuControl.AjustGraphicSettings", "screen");
@@ -154,7 +154,7 @@ public class MenuTests : Game
         Assert.Equal(0.005f, GameData.savedData.PhysicsRefreshRate);
     }
 
-    [Fact] // Job 5
+    [Fact]
     public void CancelUndoesTheGraphicSettings()
     {
         Run("press MainMenuControl.AjustGraphicSettings", "press MainMenuControl.DecreasePhysicsRefresRate", "press MainMenuControl.TurnOnOffLight", "press MainMenuControl.AdjustGraphicsCancel");
@@ -162,7 +162,7 @@ public class MenuTests : Game
         Assert.True(GameData.savedData.lightOnOff);
     }
 
-    [Fact] // Job 5: the physics step stays within 0.0025..0.075 s
+    [Fact] // The physics step stays within 0.0025..0.075 s
     public void PhysicsStepStaysWithinItsBounds()
     {
         Run("press MainMenuControl.AjustGraphicSettings");
@@ -174,7 +174,7 @@ public class MenuTests : Game
         Assert.Equal(GameData.savedData.PhysicsRefreshRate, Time.fixedDeltaTime);
     }
 
-    [Fact] // Job 8
+    [Fact]
     public void StartGameLoadsTheCoursesFirstHole()
     {
         Run("press MainMenuControl.PlayerSetupSelect", "press MainMenuControl.LevelSetSelect 1", "press MainMenuControl.LevelOptionsSelect 0");
@@ -185,7 +185,7 @@ public class MenuTests : Game
         Assert.False(Menu.gameObject.activeSelf);
     }
 
-    [Fact] // Job 8
+    [Fact]
     public void AutostartPlaysTheChosenHole()
     {
         Menu.autostart = true;

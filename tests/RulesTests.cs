@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules the jobs rest on.
+// The rules the game rests on.
 public class RulesTests : Game
 {
     public RulesTests() => NoTutorial();

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Xunit;
 
-// Job 24: GameData's three files round-trip; an unexpected type is refused.
+// GameData's three files round-trip; an unexpected type is refused.
 public class SaveDataTests : Game
 {
     [Fact]
