@@ -189,8 +189,7 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.owner?.components.Remove(c);
                 components.Remove(c);
-                foreach (Coroutine co in coroutines)
-                    if (co.owner == c) co.done = true;
+                (c as MonoBehaviour)?.StopAllCoroutines();
             }
             else obj.destroyed = true;
         }
